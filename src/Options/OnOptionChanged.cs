@@ -1,0 +1,4 @@
+namespace Renlerix.Enterprise.Infrastructure.Options
+{
+  public delegate void OptionChangedEvent(string option);
+}

@@ -1,0 +1,7 @@
+namespace Renlerix.Enterprise.Infrastructure.Settings
+{
+  public interface ISettings
+  {
+    string Name { get; }
+  }
+}

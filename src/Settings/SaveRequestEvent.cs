@@ -1,0 +1,4 @@
+namespace Renlerix.Enterprise.Infrastructure.Settings
+{
+  public delegate void SaveRequestedEvent(SettingsBase settings);
+}

@@ -1,0 +1,9 @@
+namespace Renlerix.Enterprise.Infrastructure.UserInterface.ColorPicker
+{
+  internal enum ComponentUnit
+  {
+    Degree,
+    Percentage,
+    Value,
+  }
+}

@@ -1,0 +1,4 @@
+namespace Renlerix.Enterprise.Infrastructure.UserInterface.ListViewEditor
+{
+  public delegate void ObjectChangedDelegate(object obj, string property);
+}

@@ -1,0 +1,8 @@
+namespace Renlerix.Enterprise.Infrastructure.Windows
+{
+  public enum IconSize
+  {
+    Small,
+    Large,
+  }
+}

@@ -1,0 +1,19 @@
+using System.Globalization;
+
+namespace Renlerix.Enterprise.Infrastructure.Xml.CustomXmlTypes {
+    public class XmlSingleType : XmlType {
+        public XmlSingleType() : base(typeof(float)) {
+        }
+
+        public override object ReadObject(XmlTypeNode node) {
+            string xmlString = node.Text;
+            float result = float.Parse(xmlString, CultureInfo.InvariantCulture);
+            return result;
+        }
+
+        public override void WriteObject(XmlTypeWriter writer, object value, XmlWriteParameters parameters) {
+            string xmlString = ((float)value).ToString(CultureInfo.InvariantCulture);
+            writer.WriteString(xmlString);
+        }
+    }
+}

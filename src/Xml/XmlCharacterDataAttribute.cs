@@ -1,0 +1,8 @@
+namespace Renlerix.Enterprise.Infrastructure.Xml
+{
+    using System;
+
+    public class XmlCharacterDataAttribute : Attribute
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace Renlerix.Enterprise.Infrastructure.Xml
+{
+	public enum XmlPropertyType
+	{
+		Attribute,
+		Element
+	}
+}
