@@ -155,6 +155,37 @@ namespace Renlerix.Enterprise.Infrastructure.Drawing
             graphics.DrawImage(image, rectangle);
         }
 
+        /// <summary>
+        /// Draws the image at its own size, aligned inside the bounds.
+        /// </summary>
+        public static void DrawImage(this Graphics graphics, Image image, Rectangle bounds, ContentAlignment alignment)
+        {
+            if (image == null) return;
+
+            int x = bounds.X;
+            int y = bounds.Y;
+            const ContentAlignment center = ContentAlignment.TopCenter | ContentAlignment.MiddleCenter | ContentAlignment.BottomCenter;
+            const ContentAlignment right = ContentAlignment.TopRight | ContentAlignment.MiddleRight | ContentAlignment.BottomRight;
+            const ContentAlignment middle = ContentAlignment.MiddleLeft | ContentAlignment.MiddleCenter | ContentAlignment.MiddleRight;
+            const ContentAlignment bottom = ContentAlignment.BottomLeft | ContentAlignment.BottomCenter | ContentAlignment.BottomRight;
+            if ((alignment & center) != 0) x += bounds.Width.GetCenterOffset(image.Width);
+            else if ((alignment & right) != 0) x = bounds.Right - image.Width;
+            if ((alignment & middle) != 0) y += bounds.Height.GetCenterOffset(image.Height);
+            else if ((alignment & bottom) != 0) y = bounds.Bottom - image.Height;
+            graphics.DrawImage(image, new Rectangle(x, y, image.Width, image.Height));
+        }
+
+        /// <summary>
+        /// Scales a length in pixels at 96 DPI to the screen's DPI.
+        /// </summary>
+        public static int MultiplyDpi(this int value)
+        {
+            using (var graphics = Graphics.FromHwnd(System.IntPtr.Zero))
+            {
+                return (int)System.Math.Round(value * graphics.DpiX / 96f);
+            }
+        }
+
         public static void DrawImage(this Graphics graphics, Image image, Rectangle bounds, ref int x)
         {
             if (image == null) return;

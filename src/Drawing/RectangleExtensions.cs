@@ -22,6 +22,19 @@ namespace Renlerix.Enterprise.Infrastructure.Drawing
             return new Rectangle(new Point(x, y), size);
         }
 
+        /// <summary>
+        /// Gets the offset that centres the specified size within the length.
+        /// </summary>
+        public static int GetCenterOffset(this int length, int size)
+        {
+            return (length - size) / 2;
+        }
+
+        public static Point GetCenter(this Rectangle bounds)
+        {
+            return new Point(bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2);
+        }
+
         public static Rectangle Scale(this Rectangle bounds, double value)
         {
             bounds.X = (int) (bounds.X*value);

@@ -83,4 +83,12 @@ public static class PropertyInfoExtensions
 
         return attribute.DisplayName;
     }
+
+    /// <summary>
+    /// The property of that exact name, or null.
+    /// </summary>
+    public static PropertyInfo FindName(this System.Collections.Generic.IEnumerable<PropertyInfo> properties, string name)
+    {
+        return System.Linq.Enumerable.FirstOrDefault(properties, property => property.Name == name);
+    }
 }

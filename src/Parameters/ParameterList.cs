@@ -9,6 +9,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -17,9 +18,7 @@ using Renlerix.Enterprise.Infrastructure.Extensions;
 using Renlerix.Enterprise.Infrastructure.Objects;
 using Renlerix.Enterprise.Infrastructure.Parameters.Xml;
 using Renlerix.Enterprise.Infrastructure.Properties;
-using Renlerix.Enterprise.Infrastructure.Schemas.Exchange.Enums;
 using Renlerix.Enterprise.Infrastructure.Xml;
-using ParameterType=Renlerix.Enterprise.Infrastructure.Schemas.Exchange.Enums.ParameterType;
 
 namespace Renlerix.Enterprise.Infrastructure.Parameters
 {
@@ -70,6 +69,20 @@ namespace Renlerix.Enterprise.Infrastructure.Parameters
         {
             this.collectionLock = new object();
         }
+
+        #endregion
+
+        #region Public Properties
+
+        /// <summary>
+        /// The list's name, which binding interpreters receive; not part of the XML.
+        /// </summary>
+        public string Name { get; set; }
+
+        /// <summary>
+        /// The image shown for the list; not part of the XML.
+        /// </summary>
+        public Image Image { get; set; }
 
         #endregion
 
@@ -385,7 +398,7 @@ namespace Renlerix.Enterprise.Infrastructure.Parameters
             lock (this.collectionLock)
             {
                 if (string.IsNullOrEmpty(name))
-                   throw new ArgumentException(Resources.ParameterBlankErrorText);
+                   throw new ArgumentException(Properties.Resources.ParameterBlankErrorText);
                 // Normalizes before the lookup so the stored text has the same form whichever Set
                 // overload or XML path supplied it.
                 string output = GetFormattedValue(value, type);
@@ -393,7 +406,7 @@ namespace Renlerix.Enterprise.Infrastructure.Parameters
                 var parameter = this.Get(name);
                 if (parameter == null)
                 {
-                    parameter = new Parameter(name, output, type);
+                    parameter = new Parameter(name, output, type) { ParameterList = this };
                     base.Add(parameter);
                 }
                 else

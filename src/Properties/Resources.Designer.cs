@@ -289,5 +289,80 @@ namespace Renlerix.Enterprise.Infrastructure.Properties {
                 return ResourceManager.GetString("YesToAllText", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        public static System.Drawing.Bitmap Add {
+            get {
+                object obj = ResourceManager.GetObject("Add", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        public static System.Drawing.Bitmap Delete {
+            get {
+                object obj = ResourceManager.GetObject("Delete", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        public static System.Drawing.Bitmap down {
+            get {
+                object obj = ResourceManager.GetObject("down", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Invalid Color.
+        /// </summary>
+        public static string ColorErrorText {
+            get {
+                return ResourceManager.GetString("ColorErrorText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The entered color is not valid. Enter a color name, or red, green and blue values from 0 to 255 and an optional alpha value, separated by commas.
+        /// </summary>
+        public static string InvalidColorText {
+            get {
+                return ResourceManager.GetString("InvalidColorText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The value does not match the parameter type; the previous value was {0}.
+        /// </summary>
+        public static string ParameterMismatchError {
+            get {
+                return ResourceManager.GetString("ParameterMismatchError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to A parameter with this name already exists.
+        /// </summary>
+        public static string ParameterNameAlreadyExistsText {
+            get {
+                return ResourceManager.GetString("ParameterNameAlreadyExistsText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to A parameter name cannot be blank or contain &quot;::&quot; or &quot;;&quot;.
+        /// </summary>
+        public static string ParameterNameInvalidErrorText {
+            get {
+                return ResourceManager.GetString("ParameterNameInvalidErrorText", resourceCulture);
+            }
+        }
     }
 }

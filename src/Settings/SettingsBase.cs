@@ -13,7 +13,7 @@ using Renlerix.Enterprise.Infrastructure.Resources;
 
 namespace Renlerix.Enterprise.Infrastructure.Settings
 {
-	public abstract class SettingsBase: ISettings
+	public abstract class SettingsBase: ISettingsBase
 	{
 		protected string displayName;
 

@@ -159,11 +159,12 @@ namespace Renlerix.Enterprise.Infrastructure.Settings
 
         /// <summary>
         /// Only CloseReason.UserClosing is intercepted, so the same instance can be shown again;
-        /// other close reasons close the form normally.
+        /// other close reasons, and the OK button (which Mono reports as UserClosing), close the
+        /// form normally.
         /// </summary>
         private void SettingsEditorForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (e.CloseReason == CloseReason.UserClosing)
+            if (e.CloseReason == CloseReason.UserClosing && DialogResult != DialogResult.OK)
             {
                 // just hide the form, closing means that we don't need it anymore
                 e.Cancel = true;

@@ -55,6 +55,7 @@ namespace Renlerix.Enterprise.Infrastructure.TimeCode
             // Copies the fields directly rather than through the FrameRate setter, so no Changed
             // event is raised.
             frameRate = timeCode.frameRate;
+            frameRateValue = timeCode.frameRateValue;
             totalFrames = timeCode.totalFrames;
         }
 

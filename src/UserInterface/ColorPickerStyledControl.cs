@@ -310,7 +310,7 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
                     e.ClipRectangle.Top, dropDownButtonRectangle.Width, e.ClipRectangle.Height - 1);
                 DrawRoundedRectangle(e.Graphics, dropDownButtonRectangle, 2, new Pen(Color.DarkGray), Brushes.LightGray);
                 
-                Image downImage = RoundCorners(Resources.down, 2, Color.Transparent);
+                Image downImage = RoundCorners(Properties.Resources.down, 2, Color.Transparent);
                 int x = dropDownButtonRectangle.X + ((dropDownButtonRectangle.Width - downImage.Width) / 2);
                 int y = dropDownButtonRectangle.Y + ((dropDownButtonRectangle.Height - downImage.Height) / 2);
 
@@ -504,7 +504,7 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
                 }
                 catch (Exception)
                 {
-                    MessageBox.Show(this, Resources.InvalidColorText, Resources.ColorErrorText, 
+                    MessageBox.Show(this, Properties.Resources.InvalidColorText, Properties.Resources.ColorErrorText, 
                         MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     Invalidate();
                 }

@@ -54,7 +54,7 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface {
             this.textBox.Leave += new System.EventHandler(this.textBox_Leave);
             this.textBox.MouseLeave += new System.EventHandler(this.textBox_MouseLeave);
             this.textBox.Resize += new System.EventHandler(this.textBox_Resize);
-            this.textBox.Validated += new System.EventHandler(this.textBox_TextChanged);
+            this.textBox.TextChanged += new System.EventHandler(this.textBox_TextChanged);
             // 
             // FilePickerControl
             // 

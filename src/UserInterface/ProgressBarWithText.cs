@@ -127,7 +127,7 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface {
 
 			Graphics graphics = e.Graphics;
 			var textSize = graphics.MeasureString( this.Text, this.Font );
-			VisualStyleRenderer renderer = new VisualStyleRenderer( VisualStyleElement.ProgressBar.Chunk.Normal );
+			VisualStyleRenderer renderer = VisualStyleRenderer.IsSupported ? new VisualStyleRenderer( VisualStyleElement.ProgressBar.Chunk.Normal ) : null;
 			var barWidth = this.IsTextAlignedRight ? textSize.Width + 3 : e.ClipRectangle.Width;
 
 			var barX = e.ClipRectangle.Width - barWidth;
@@ -135,7 +135,8 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface {
 			Rectangle barRect;
 			if ( this.Minimum != this.Maximum ) {
 				barRect = new Rectangle( (int) barX, 0, (int) barHeight, e.ClipRectangle.Height );
-				renderer.DrawBackground( graphics, barRect, barRect );
+				if ( renderer != null ) renderer.DrawBackground( graphics, barRect, barRect );
+				else graphics.FillRectangle( SystemBrushes.Highlight, barRect );
 			}
 
 
@@ -149,9 +150,9 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface {
 
 				var verticalAlign = StringAlignment.Center;
 				if ( this.IsTextAlignedTop ) {
-					verticalAlign = StringAlignment.Far;
-				} else if ( this.IsTextAlignedBottom ) {
 					verticalAlign = StringAlignment.Near;
+				} else if ( this.IsTextAlignedBottom ) {
+					verticalAlign = StringAlignment.Far;
 				}
 
 				var textStringFormat = new StringFormat {

@@ -192,7 +192,7 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
 
             set
             {
-                this.button.Image = value ?? Resources.down;
+                this.button.Image = value ?? Properties.Resources.down;
             }
         }
 
@@ -424,7 +424,7 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
 
             // button
             this.button.Dock = DockStyle.Right;
-            this.button.Image = Resources.down;
+            this.button.Image = Properties.Resources.down;
             this.button.Location = new Point(111, 0);
             this.button.Name = "button";
             this.button.Size = new Size(20, 22);

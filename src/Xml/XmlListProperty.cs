@@ -16,8 +16,9 @@ namespace Renlerix.Enterprise.Infrastructure.Xml
         }
 
         /// <summary>
-        /// Each call handles one Item node. If the parent node has no item yet, the node is read as
-        /// a whole object; otherwise its properties are read into the existing item. Index counts
+        /// Each call handles one Item node. If the parent node has no item yet, or the item is a
+        /// value, the node is read as a whole object; otherwise its properties are read into the
+        /// existing item. Index counts
         /// the nodes handled, and any exception becomes a false return.
         /// </summary>
         public override bool ReadProperty(XmlTypeNode parentNode, XmlTypeNode propertyNode)
@@ -26,7 +27,9 @@ namespace Renlerix.Enterprise.Infrastructure.Xml
             {
                 XmlType xmlType = GetPropertyXmlType(parentNode, propertyNode);
 
-                if (parentNode.Item == null)
+                // A value-type element is never an existing object to read into, even when the
+                // array already holds its default value.
+                if (parentNode.Item == null || typeof(PropertyType).IsValueType)
                 {
                     parentNode.Item = xmlType.ReadObject(propertyNode);
                 }

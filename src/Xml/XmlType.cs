@@ -414,7 +414,7 @@ namespace Renlerix.Enterprise.Infrastructure.Xml
 				// The child is looked up by the raw parameter name (width, not the capitalized
 				// Width that Initialize matched against), and a parameter without a reflected name
 				// uses the child named Length.
-				var name = parameter.Name ?? "Length";
+				var name = string.IsNullOrEmpty(parameter.Name) ? "Length" : parameter.Name;
 				var child = node.GetNode(name);
 				// One missing argument abandons construction; ReadObject still passes the null
 				// result on to ReadProperties.
@@ -521,7 +521,7 @@ namespace Renlerix.Enterprise.Infrastructure.Xml
 				foreach (var parameter in parameters)
 				{
 					// For example, parameter width looks for a property named Width.
-					var name = parameter.Name.CapitalizeFirstLetter() ?? "Length";
+					var name = string.IsNullOrEmpty(parameter.Name) ? "Length" : parameter.Name.CapitalizeFirstLetter();
 
 					// Check if there is a read/write property for this parameter.
 					var property = ordered.FindName(name);

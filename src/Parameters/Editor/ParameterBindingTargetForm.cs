@@ -38,7 +38,7 @@ namespace Renlerix.Enterprise.Infrastructure.Parameters.Editor {
         ParameterBindingList selectedTargets = new ParameterBindingList();
         string[] targetArray = (from x in listViewItemMap.Values
                                 where x.Checked
-                                select x.Text).ToArray();
+                                select (string)x.Tag).ToArray();
 
         foreach(string target in targetArray) {
           selectedTargets.Add(target);

@@ -208,7 +208,7 @@ namespace Renlerix.Enterprise.Infrastructure.Parameters.Editor {
       if(parameter.Mismatch) {
         string formattedOldValue = FormatOldValue(parameter.MismatchValue);
 
-        currentRow.Cells["Value"].ErrorText = string.Format(Resources.ParameterMismatchError, formattedOldValue);
+        currentRow.Cells["Value"].ErrorText = string.Format(Properties.Resources.ParameterMismatchError, formattedOldValue);
       }
       else {
         currentRow.Cells["Value"].ErrorText = null;
@@ -274,7 +274,7 @@ namespace Renlerix.Enterprise.Infrastructure.Parameters.Editor {
       if(string.IsNullOrEmpty(proposedName) || proposedName.Contains("::") || proposedName.Contains(";")) {
         args.Cancel = true;
 
-        cell.ErrorText = string.Format(Resources.ParameterNameInvalidErrorText);
+        cell.ErrorText = string.Format(Properties.Resources.ParameterNameInvalidErrorText);
 
         return;
       }
@@ -282,7 +282,7 @@ namespace Renlerix.Enterprise.Infrastructure.Parameters.Editor {
       if(bindingList.Count(x => x.Name == proposedName) > 0) {
         args.Cancel = true;
 
-        cell.ErrorText = string.Format(Resources.ParameterNameAlreadyExistsText);
+        cell.ErrorText = string.Format(Properties.Resources.ParameterNameAlreadyExistsText);
 
         return;
       }
@@ -409,7 +409,7 @@ namespace Renlerix.Enterprise.Infrastructure.Parameters.Editor {
     private void SelectLastRow() {
       dataGridView.ClearSelection();
 
-      int index = dataGridView.Rows.GetLastRow(DataGridViewElementStates.None);
+      int index = dataGridView.Rows.GetLastRow(DataGridViewElementStates.Visible);
 
       dataGridView.Rows[index].Selected = true;
       dataGridView.FirstDisplayedScrollingRowIndex = index;

@@ -8,7 +8,6 @@ using Renlerix.Enterprise.Infrastructure.Extensions;
 using Renlerix.Enterprise.Infrastructure.UserInterface.ListViewEditor.SubItemRenderers;
 using System.Reflection;
 using Renlerix.Enterprise.Infrastructure.UserInterface.ListViewEditor.SubItemEditors;
-using Renlerix.Enterprise.Infrastructure.Diagnostics;
 using System.Drawing;
 using Renlerix.Enterprise.Infrastructure.UserInterface.Attributes;
 
@@ -312,7 +311,7 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface.ListViewEditor
                     int arrayCount = property.GetAttribute<ArrayCountAttribute, int>();
                     for (int x = 0; x < arrayCount; ++x)
                     {
-                        ColumnProperty columnProperty = new ColumnProperty(property, x);
+                        ColumnProperty columnProperty = new ColumnProperty(property, new int[] { x });
                         AddProperty(columnProperty);
                     }
                 }

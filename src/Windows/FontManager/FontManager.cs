@@ -119,7 +119,7 @@ namespace Renlerix.Enterprise.Infrastructure.Windows.FontManager
                 }
                 User32.SendMessage(
                     new IntPtr(Custom.HWND_BROADCAST),
-                    (uint) Custom.WM_FONTCHANGE, 0, 0);
+                    Custom.WM_FONTCHANGE, 0, 0);
                 return true;
             }
             catch (Exception)

@@ -31,7 +31,7 @@ namespace Renlerix.Enterprise.Infrastructure.Xml.CustomXmlTypes
         {
             FrameRate frameRate = (FrameRate) value;
 
-            return frameRate.Rate.ToString();
+            return frameRate.FieldRate.ToString() + (frameRate.Interlaced ? 'i' : 'p');
         }
 
         public override object ReadObject(XmlTypeNode node)

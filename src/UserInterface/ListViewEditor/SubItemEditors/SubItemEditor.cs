@@ -235,8 +235,8 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface.ListViewEditor.SubIte
         {
             this.numericUpDown = new SubItemControls.NumericUpDownControl
             {
-                Minimum = property.GetAttribute<Attributes.MinimumAttribute, int>(Int32.MinValue),
-                Maximum = property.GetAttribute<Attributes.MaximumAttribute, int>(Int32.MaxValue),
+                Minimum = property.GetAttribute<Infrastructure.Attributes.MinimumAttribute, int>(Int32.MinValue),
+                Maximum = property.GetAttribute<Infrastructure.Attributes.MaximumAttribute, int>(Int32.MaxValue),
             };
             this.numericUpDown.ValueChanged += new EventHandler(OnValueChanged);
             InitializeControl(this.numericUpDown);

@@ -36,12 +36,12 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface.ListViewEditor.SubIte
 
             if (BoolValue)
             {
-                Bitmap image = Resources.check_black;
+                Bitmap image = Properties.Resources.check_black;
 
                 // A selected row in a focused list gets the white image instead of the black one.
                 if (item.Selected && listView.Focused)
                 {
-                    image = Resources.check_white;
+                    image = Properties.Resources.check_white;
                 }
 
                 graphics.DrawImage(image, bounds, ContentAlignment.TopCenter);

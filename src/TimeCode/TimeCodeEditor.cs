@@ -1,0 +1,55 @@
+/*
+ * Edits a time code: a TimeCodeCanvas shows it and takes keys and clicks, and the up-down buttons
+ * of a TimeCodeNumericUpDown step the canvas's selected unit. The spinner runs from -1 to 1 and its
+ * text is reset to 0 after every step, so each click moves the unit by one.
+ */
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Renlerix.Enterprise.Infrastructure.TimeCode
+{
+    public class TimeCodeEditor : UserControl
+    {
+        private readonly TimeCodeCanvas canvas;
+        private readonly TimeCodeNumericUpDown spinner;
+
+        public TimeCodeEditor()
+        {
+            canvas = new TimeCodeCanvas { Dock = DockStyle.Left };
+            spinner = new TimeCodeNumericUpDown { Minimum = -1, Maximum = 1, Dock = DockStyle.Right };
+            spinner.Width = spinner.UpDownButtons.Width + 2;
+
+            BackColor = SystemColors.Window;
+            Controls.Add(canvas);
+            Controls.Add(spinner);
+            Height = spinner.Height;
+
+            canvas.TimeCode.Changed += canvas_TimeCodeChanged;
+            spinner.ValueChanged += spinner_ValueChanged;
+        }
+
+        public TimeCode TimeCode
+        {
+            get { return canvas.TimeCode.TimeCode; }
+            set { canvas.TimeCode.TimeCode = value; }
+        }
+
+        public event EventHandler TimeCodeChanged;
+
+        private void canvas_TimeCodeChanged()
+        {
+            if (TimeCodeChanged != null)
+                TimeCodeChanged(this, EventArgs.Empty);
+        }
+
+        private void spinner_ValueChanged(object sender, EventArgs e)
+        {
+            if (spinner.Value == 0)
+                return;
+
+            canvas.TimeCode[canvas.SelectedUnit] += (int)spinner.Value;
+            spinner.ResetTextBox();
+        }
+    }
+}
