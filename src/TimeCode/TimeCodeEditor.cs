@@ -1,7 +1,7 @@
 /*
  * Edits a time code: a TimeCodeCanvas shows it and takes keys and clicks, and the up-down buttons
- * of a TimeCodeNumericUpDown step the canvas's selected unit. The spinner runs from -1 to 1 and its
- * text is reset to 0 after every step, so each click moves the unit by one.
+ * of a TimeCodeNumericUpDown step the canvas's selected unit. The spinner runs from -1 to 1 and is
+ * set back to 0 after every step, so each click moves the unit by one.
  */
 using System;
 using System.Drawing;
@@ -49,7 +49,7 @@ namespace Renlerix.Enterprise.Infrastructure.TimeCode
                 return;
 
             canvas.TimeCode[canvas.SelectedUnit] += (int)spinner.Value;
-            spinner.ResetTextBox();
+            spinner.Value = 0;
         }
     }
 }
