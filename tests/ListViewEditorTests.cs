@@ -225,6 +225,10 @@ namespace Renlerix.Enterprise.Infrastructure.Tests
                 view.Editor.Select(view.Strips[1]);
 
                 Assert.Equal(new[] { 1 }, view.Editor.SelectedIndices.Cast<int>());
+                Assert.Same(view.Editor.Items[1], view.Editor.FindFirstSelectedVisibleItem());
+                Assert.Equal(view.Editor.Items[0].BackColor, view.Editor.Items[0].GetBackColor());
+                Assert.Equal(view.Editor.Focused ? SystemColors.Highlight : SystemColors.Control, view.Editor.Items[1].GetBackColor());
+                Assert.Equal(view.Editor.Focused ? SystemColors.HighlightText : SystemColors.ControlText, view.Editor.Items[1].GetForeColor());
                 Assert.Equal("Renamed", ((SubItemRenderer)view.Editor.Items[1].SubItems[0].Tag).TextValue);
             }
         }

@@ -54,9 +54,9 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface.ColorPickerStyled
             set
             {
                 selectedColor = value;
-                if (colorListView.SelectColor(value))
+                if (colorListView.SelectColor(value) && colorListView.SelectedIndices.Count > 0)
                 {
-                    colorListView.SelectedItems[0].EnsureVisible();
+                    colorListView.EnsureVisible(colorListView.SelectedIndices[0]);
                 }
             }
         }
