@@ -65,6 +65,7 @@ namespace Renlerix.Enterprise.Infrastructure.Example
             panel.Controls.Add(new ColorPickerStyledControl { SelectedColor = Color.Blue, Size = new Size(160, 22) });
             var timeCode = new TimeCodeCanvas { Size = new Size(120, 24) };
             timeCode.TimeCode.Text = "01:02:03.04";
+            timeCode.UpdateSize();
             panel.Controls.Add(timeCode);
             panel.Controls.Add(new FilePickerControl { Width = 300 });
 

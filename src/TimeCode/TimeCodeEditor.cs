@@ -17,6 +17,8 @@ namespace Renlerix.Enterprise.Infrastructure.TimeCode
         public TimeCodeEditor()
         {
             canvas = new TimeCodeCanvas { Dock = DockStyle.Left };
+            // The canvas places its text for its height, so it lays out again when docking sizes it.
+            canvas.SizeChanged += (sender, e) => canvas.UpdateSize();
             spinner = new TimeCodeNumericUpDown { Minimum = -1, Maximum = 1, Dock = DockStyle.Right };
             spinner.Width = spinner.UpDownButtons.Width + 2;
 
