@@ -90,6 +90,15 @@ namespace Renlerix.Enterprise.Infrastructure.Tests
                 Raise(picker, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
                 Assert.Equal(Color.Transparent, picker.SelectedColor);
 
+                Color darker = picker.Darken(Color.FromArgb(200, 100, 50), 0.5);
+                Assert.Equal(Color.FromArgb(200, 100, 50).GetHue(), darker.GetHue(), 0);
+                Assert.Equal(Color.FromArgb(200, 100, 50).GetBrightness() / 2, darker.GetBrightness(), 2);
+                picker.ControlStyle = ColorPickerStyledControl.ColorControlStyles.ToolBarButtonStyle;
+                Raise(picker, "OnMouseEnter", EventArgs.Empty);
+                Raise(picker, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+                picker.DrawToBitmap(new Bitmap(picker.Width, picker.Height), picker.ClientRectangle);
+                picker.ControlStyle = ColorPickerStyledControl.ColorControlStyles.ComboBoxStyle;
+
                 var arrow = new MouseEventArgs(MouseButtons.Left, 1, picker.Width - 10, 5, 0);
                 Raise(picker, "OnMouseClick", arrow);
                 Raise(picker, "OnMouseUp", arrow);

@@ -19,6 +19,11 @@ namespace Renlerix.Enterprise.Infrastructure.Tests
         }
     }
 
+    public class Target : IBindableTarget
+    {
+        public string Name { get; set; }
+    }
+
     public class Provider : IParameterListProvider
     {
         public string[] SupportedParameterListNames { get { return new[] { "Audio", "Video" }; } }
@@ -199,6 +204,9 @@ namespace Renlerix.Enterprise.Infrastructure.Tests
                 menu.Items["editBindingListMenuItem"].PerformClick();
 
                 Assert.Equal(new[] { "t2" }, gain.Bindings);
+                var drop = new DataObject(new IBindableTarget[] { new Target { Name = "t3" } });
+                ControlsTests.Raise(Grid(editor), "OnDragDrop", new DragEventArgs(drop, 0, 0, 0, DragDropEffects.All, DragDropEffects.All));
+                Assert.Equal(new[] { "t2", "t3" }, gain.Bindings);
                 menu.Items["clearMenuItem"].PerformClick();
                 Assert.Empty(gain.Bindings);
             }

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using Renlerix.Enterprise.Infrastructure.TimeCode;
+using Renlerix.Enterprise.Infrastructure.Xml;
 using Xunit;
 using TC = Renlerix.Enterprise.Infrastructure.TimeCode.TimeCode;
 
@@ -87,6 +88,20 @@ namespace Renlerix.Enterprise.Infrastructure.Tests
             Assert.Equal(10, clone.Seconds);
             Assert.Equal(time, clone);
             Assert.Equal(10010010, new TimeCodeObject(30, FrameRateType._29_97).TimeSpan.Ticks);
+        }
+
+        [Fact]
+        public void TimeCodeObjectKeepsAnInterlacedRateInXml()
+        {
+            var stream = new System.IO.MemoryStream();
+            stream.WriteObject(new TimeCodeObject(30, I50), "Time", typeof(TimeCodeObject), true);
+            stream.Position = 0;
+
+            TimeCodeObject back = stream.ReadObject<TimeCodeObject>();
+
+            Assert.Contains("FrameRate=\"50i\"", System.Text.Encoding.UTF8.GetString(stream.ToArray()));
+            Assert.Equal(I50, back.FrameRate);
+            Assert.Equal(30, back.TotalFrames);
         }
 
         [Fact]

@@ -46,7 +46,7 @@ namespace Renlerix.Enterprise.Infrastructure.Tests
         public TimeSpan Span { get; set; }
         public Mood Mood { get; set; }
         public byte[] Data { get; set; }
-        [XmlCharacterData] public string Script { get; set; }
+        [XmlCharacterData, XmlFirst] public string Script { get; set; }
         public Animal Pet { get; set; }
         [XmlIgnoreDefault(7)] public int Retries { get; set; } = 7;
         public Point3 Corner { get; set; }
@@ -96,6 +96,7 @@ namespace Renlerix.Enterprise.Infrastructure.Tests
             Assert.Equal('<', xml[0]);
             Assert.Contains("Id=\"42\"", xml);
             Assert.Contains("<![CDATA[<b>x</b>]]>", xml);
+            Assert.True(xml.IndexOf("<Script>") < xml.IndexOf("<Title>"));
             Assert.Contains("TypeName=", xml);
             Assert.DoesNotContain("Retries", xml);
             Assert.Equal(42, back.Id);
