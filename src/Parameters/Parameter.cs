@@ -2,7 +2,6 @@
  * Holds a named string value with a ParameterType. XmlSerializer stores it as three attributes.
  */
 using System;
-using System.Globalization;
 using System.Xml.Serialization;
 using Renlerix.Enterprise.Infrastructure.Resources;
 
@@ -79,7 +78,7 @@ namespace Renlerix.Enterprise.Infrastructure.Parameters
                 {
                     case ParameterType.Bool: return !bool.TryParse(Value, out boolean);
                     case ParameterType.DateTime: return !DateTime.TryParse(Value, out time);
-                    case ParameterType.Double: return !double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out real);
+                    case ParameterType.Double: return !double.TryParse(Value, out real);
                     case ParameterType.Integer: return !long.TryParse(Value, out integer);
                     default: return false;
                 }

@@ -364,5 +364,14 @@ namespace Renlerix.Enterprise.Infrastructure.Properties {
                 return ResourceManager.GetString("ParameterNameInvalidErrorText", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to More Colors....
+        /// </summary>
+        public static string MoreColorsText {
+            get {
+                return ResourceManager.GetString("MoreColorsText", resourceCulture);
+            }
+        }
     }
 }

@@ -40,7 +40,7 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface.ColorPickerStyled
             colorListView.KeyDown += colorListView_KeyDown;
             colorListView.KeyUp += (sender, e) => OnKeyUp(e);
 
-            moreColorsButton = new Button { Dock = DockStyle.Bottom, Text = "More Colors..." };
+            moreColorsButton = new Button { Dock = DockStyle.Bottom, Text = Properties.Resources.MoreColorsText };
             moreColorsButton.Click += moreColorsButton_Click;
 
             Controls.Add(colorListView);
