@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Renlerix.Enterprise.Infrastructure.Objects;
 using Renlerix.Enterprise.Infrastructure.Parameters;
 using Renlerix.Enterprise.Infrastructure.Parameters.Editor;
+using Renlerix.Enterprise.Infrastructure.Resources;
 using Renlerix.Enterprise.Infrastructure.Settings;
 using Renlerix.Enterprise.Infrastructure.TimeCode;
 using Renlerix.Enterprise.Infrastructure.UserInterface;
@@ -19,6 +20,7 @@ namespace Renlerix.Enterprise.Infrastructure.Example
         public int Level { get; set; }
     }
 
+    [ResourceType(typeof(Properties.Resources))]
     public class DisplaySettings : SettingsBase
     {
         public override string Name { get { return "Display"; } }

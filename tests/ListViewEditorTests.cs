@@ -170,6 +170,42 @@ namespace Renlerix.Enterprise.Infrastructure.Tests
         }
 
         [Fact]
+        public void TheTimeCodeEditorStaysWhileItsCanvasIsTypedInto()
+        {
+            using (var view = new StripView())
+            {
+                view.Editor.Items[1].Selected = true;
+                var editor = (TimeCodeEditor)view.Column("Start").Editor.Control;
+                editor.Visible = true;
+                TimeCodeCanvas canvas = editor.Controls.OfType<TimeCodeCanvas>().Single();
+                canvas.Focus();
+                Console.Error.WriteLine("DBG " + canvas.Focused + " " + editor.ContainsFocus + " " + editor.Focused + " " + view.Editor.Focused + " " + view.Form.Visible);
+
+                foreach (Keys key in new[] { Keys.Left, Keys.D7 })
+                {
+                    ControlsTests.Raise(canvas, "OnKeyDown", new KeyEventArgs(key));
+                    Application.DoEvents();
+                }
+
+                Assert.True(editor.Visible);
+                Assert.NotEqual(TC.Zero, view.Strips[1].Start);
+                Assert.Contains("Two.Start", view.Events);
+            }
+        }
+
+        [Fact]
+        public void ASecondListOfAnotherTypeDropsTheCheckBoxes()
+        {
+            using (var view = new StripView())
+            {
+                view.Editor.SetList(new List<Animal> { new Animal { Name = "Rex" } });
+
+                Assert.False(view.Editor.CheckBoxes);
+                Assert.Equal("Rex", view.Editor.Items[0].Text);
+            }
+        }
+
+        [Fact]
         public void DraggingTheAudioLevelSliderChangesTheLevel()
         {
             using (var view = new StripView())

@@ -204,7 +204,7 @@ namespace Renlerix.Enterprise.Infrastructure.Tests
                 menu.Items["editBindingListMenuItem"].PerformClick();
 
                 Assert.Equal(new[] { "t2" }, gain.Bindings);
-                var drop = new DataObject(new IBindableTarget[] { new Target { Name = "t3" } });
+                var drop = new DataObject(new IBindableTarget[] { new Target { Name = "t2" }, new Target { Name = "t3" } });
                 ControlsTests.Raise(Grid(editor), "OnDragDrop", new DragEventArgs(drop, 0, 0, 0, DragDropEffects.All, DragDropEffects.All));
                 Assert.Equal(new[] { "t2", "t3" }, gain.Bindings);
                 menu.Items["clearMenuItem"].PerformClick();

@@ -87,7 +87,7 @@ namespace Renlerix.Enterprise.Infrastructure.Tests
             using (var listView = new ListView { View = View.Details })
             {
                 listView.Columns.Add("First", 50);
-                listView.Columns.Add("Second", 70);
+                listView.Columns.Add("Date Modified", 70);
                 var columns = new ColumnListObject();
                 columns.UpdateFromListView(listView);
                 listView.Columns[1].Width = 90;
@@ -101,7 +101,7 @@ namespace Renlerix.Enterprise.Infrastructure.Tests
                 listView.Columns[1].Width = 10;
                 back.UpdateListView(listView);
 
-                Assert.Equal(new[] { "First", "Second" }, back.Select(c => c.Name));
+                Assert.Equal(new[] { "First", "Date Modified" }, back.Select(c => c.Name));
                 Assert.Equal(50, listView.Columns[0].Width);
                 Assert.Equal(90, listView.Columns[1].Width);
             }
@@ -120,6 +120,17 @@ namespace Renlerix.Enterprise.Infrastructure.Tests
             Assert.Equal(499500 + 1000, list.Sum());
             Assert.True(list.Remove(3));
             Assert.False(list.Contains(3));
+        }
+
+        [Fact]
+        public void SynchronizedQueriesAreTakenWhenMade()
+        {
+            var list = new SynchronizedList<int>(new[] { 1, 2 });
+            var queries = new[] { list.Select(v => v), list.Select((v, i) => v), list.Where(v => true), list.Where((v, i) => true) };
+
+            list.Add(3);
+
+            Assert.All(queries, query => Assert.Equal(new[] { 1, 2 }, query));
         }
     }
 }

@@ -65,7 +65,8 @@ namespace Renlerix.Enterprise.Infrastructure.Tests
             Assert.Equal(FrameRateType._25, I50.Type);
             Assert.NotEqual(P25, I50);
             Assert.DoesNotContain(default(FrameRate), FrameRate.Values);
-            Assert.Contains(FrameRate.Values, rate => rate.Rate == 23.976);
+            Assert.Equal(FrameRateType._23.ToFrameRateValue(), FrameRateType._23.ToFrameRate().Rate);
+            Assert.Equal(FrameRateType._23, 23.0.ToFrameRate().Type);
             Assert.Equal(FrameRate.Default, 77.0.ToFrameRate());
             Assert.Equal(FrameRateType._59_94, 59.94.ToFrameRateType());
             Assert.Equal(FrameRateType._29_97, 1.0.ToFrameRateType());
@@ -115,6 +116,18 @@ namespace Renlerix.Enterprise.Infrastructure.Tests
             time.Signed = true;
             time.TotalFrames = -5;
             Assert.Equal("- 00:00:00.05", time.ToString());
+        }
+
+        [Fact]
+        public void SignedTextIsAppliedFromZeroAndClonesKeepTheSign()
+        {
+            var time = new TimeCodeObject(-30, P25) { Signed = true };
+
+            Assert.Equal("- 00:00:01.05", time.Clone().ToString());
+            time.Text = "- 00:00:01.05";
+            Assert.Equal(-30, time.TotalFrames);
+            time.Text = "+ 00:00:02.00";
+            Assert.Equal(50, time.TotalFrames);
         }
 
         [Fact]

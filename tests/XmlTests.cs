@@ -164,5 +164,21 @@ namespace Renlerix.Enterprise.Infrastructure.Tests
             Assert.True(XmlComparer.Equals(first, second, new[] { "Name" }));
             Assert.False(XmlComparer.Equals(first, Path.Combine(directory, "missing.xml")));
         }
+
+        [Fact]
+        public void XmlComparerMatchesAttributesByNameAndEmptyElements()
+        {
+            Func<string, string> file = xml =>
+            {
+                string path = Path.GetTempFileName();
+                File.WriteAllText(path, xml);
+                return path;
+            };
+            string flag = file("<Root><Flag on=\"1\"/><Name>a</Name></Root>");
+
+            Assert.False(XmlComparer.Equals(file("<E lang=\"en\"/>"), file("<E locale=\"en\"/>")));
+            Assert.True(XmlComparer.Equals(file("<Book id=\"1\" lang=\"en\"/>"), file("<Book lang=\"en\" id=\"1\"/>")));
+            Assert.True(XmlComparer.Equals(flag, flag, new[] { "Flag" }));
+        }
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml;
 using Renlerix.Enterprise.Infrastructure.Xml;
 
 namespace Renlerix.Enterprise.Infrastructure.Objects
@@ -46,7 +47,7 @@ namespace Renlerix.Enterprise.Infrastructure.Objects
             if (value is ColumnObject)
             {
                 var item = value as ColumnObject;
-                return item.Name;
+                return XmlConvert.EncodeLocalName(item.Name);
             }
             else
             {
@@ -74,7 +75,7 @@ namespace Renlerix.Enterprise.Infrastructure.Objects
 
                 columnObject = new ColumnObject()
                 {
-                    Name = columnNode.Name,
+                    Name = XmlConvert.DecodeName(columnNode.Name),
                     Width = width
                 };
 

@@ -517,7 +517,7 @@ namespace Renlerix.Enterprise.Infrastructure.Objects
             this.lockSlim.EnterReadLock();
             try
             {
-                return this.innerList.Select(selector);
+                return this.innerList.Select(selector).ToList();
             }
             finally
             {
@@ -530,7 +530,7 @@ namespace Renlerix.Enterprise.Infrastructure.Objects
             this.lockSlim.EnterReadLock();
             try
             {
-                return this.innerList.Select(selector);
+                return this.innerList.Select(selector).ToList();
             }
             finally
             {
@@ -634,7 +634,7 @@ namespace Renlerix.Enterprise.Infrastructure.Objects
             this.lockSlim.EnterReadLock();
             try
             {
-                return this.innerList.Where(predicate);
+                return this.innerList.Where(predicate).ToList();
             }
             finally
             {
@@ -647,7 +647,7 @@ namespace Renlerix.Enterprise.Infrastructure.Objects
             this.lockSlim.EnterReadLock();
             try
             {
-                return this.innerList.Where(predicate);
+                return this.innerList.Where(predicate).ToList();
             }
             finally
             {

@@ -7,5 +7,13 @@ namespace Renlerix.Enterprise.Infrastructure.Parameters
     /// </summary>
     public class ParameterBindingList : List<string>
     {
+        /// <summary>
+        /// Adds the id unless the list holds it already.
+        /// </summary>
+        public new void Add(string item)
+        {
+            if (!Contains(item))
+                base.Add(item);
+        }
     }
 }

@@ -11,7 +11,7 @@ namespace Renlerix.Enterprise.Infrastructure.TimeCode
     {
         private static readonly FrameRate[] values =
         {
-            new FrameRate(FrameRateType._23, 23.976, false),
+            new FrameRate(FrameRateType._23, 23, false),
             new FrameRate(FrameRateType._24, 24, false),
             new FrameRate(FrameRateType._25, 25, false),
             new FrameRate(FrameRateType._25, 25, true),

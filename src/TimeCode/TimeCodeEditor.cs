@@ -39,6 +39,12 @@ namespace Renlerix.Enterprise.Infrastructure.TimeCode
 
         public event EventHandler TimeCodeChanged;
 
+        // The canvas holds the focus, so the editor is focused while it contains the focus.
+        public override bool Focused
+        {
+            get { return ContainsFocus; }
+        }
+
         private void canvas_TimeCodeChanged()
         {
             if (TimeCodeChanged != null)

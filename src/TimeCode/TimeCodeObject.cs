@@ -57,6 +57,7 @@ namespace Renlerix.Enterprise.Infrastructure.TimeCode
             frameRate = timeCode.frameRate;
             frameRateValue = timeCode.frameRateValue;
             totalFrames = timeCode.totalFrames;
+            Signed = timeCode.Signed;
         }
 
         /// <summary>
@@ -289,11 +290,12 @@ namespace Renlerix.Enterprise.Infrastructure.TimeCode
 
                 string[] components = text.Split(new char[] { ':', '.' });
 
-                // Only exactly four parts are applied, hours first, each through the
-                // difference-based unit setters; any other count leaves the frame count as it was,
-                // and a non-numeric part makes Int32.Parse throw FormatException.
+                // Only exactly four parts are applied, hours first, from a count of zero and
+                // through the difference-based unit setters; any other count leaves the frame
+                // count as it was, and a non-numeric part makes Int32.Parse throw FormatException.
                 if (components.Length == 4)
                 {
+                    totalFrames = 0;
                     Hours = Int32.Parse(components[0]);
                     Minutes = Int32.Parse(components[1]);
                     Seconds = Int32.Parse(components[2]);

@@ -148,6 +148,8 @@ namespace Renlerix.Enterprise.Infrastructure.Xml
     {
       if (!XmlComparer.AttributesEquals(firstReader, secondReader))
         return false;
+      if (firstReader.IsEmptyElement)
+        return secondReader.IsEmptyElement;
       bool flag = false;
       string name1 = firstReader.Name;
       while (firstReader.Read())
@@ -247,7 +249,10 @@ namespace Renlerix.Enterprise.Infrastructure.Xml
           return false;
         for (int i = 0; i < firstReader.AttributeCount; ++i)
         {
-          if (firstReader.GetAttribute(i) != secondReader.GetAttribute(i))
+          firstReader.MoveToAttribute(i);
+          bool equal = firstReader.Value == secondReader.GetAttribute(firstReader.Name);
+          firstReader.MoveToElement();
+          if (!equal)
             return false;
         }
       }

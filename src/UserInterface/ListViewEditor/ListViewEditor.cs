@@ -286,6 +286,8 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface.ListViewEditor
             this.subItemRenderers.Clear();
             this.pendingUpdateRenderers.Clear();
             this.propertyValueFilters.Clear();
+            this.enabledProperty = null;
+            this.CheckBoxes = false;
 
             PropertyInfo[] props = type.GetProperties();
 

@@ -297,6 +297,7 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface.ListViewEditor
             lvGroup.cbSize = (uint)Marshal.SizeOf(lvGroup);
 
             lvGroup.state = (uint)state;
+            lvGroup.stateMask = LVGS_COLLAPSIBLE | LVGS_COLLAPSED;
             // The mask tells the control that only the state and alignment fields carry values; it
             // ignores the other fields.
             lvGroup.mask = (uint)(ListViewGroupMask.State | ListViewGroupMask.Align);

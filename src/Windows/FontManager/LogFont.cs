@@ -14,11 +14,11 @@ namespace Renlerix.Enterprise.Infrastructure.Windows.FontManager {
 		internal bool lfUnderline;
 		[MarshalAs(UnmanagedType.U1)]
 		internal bool lfStrikeOut;
+		internal FontCharSet lfCharSet;
 		internal FontPrecision lfOutPrecision;
 		internal FontClipPrecision lfClipPrecision;
 		internal FontQuality lfQuality;
 		internal FontPitchAndFamily lfPitchAndFamily;
-		internal FontCharSet lfCharSet;
 		[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
 		internal string lfFaceName;
 
