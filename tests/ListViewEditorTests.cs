@@ -179,7 +179,6 @@ namespace Renlerix.Enterprise.Infrastructure.Tests
                 editor.Visible = true;
                 TimeCodeCanvas canvas = editor.Controls.OfType<TimeCodeCanvas>().Single();
                 canvas.Focus();
-                Console.Error.WriteLine("DBG " + canvas.Focused + " " + editor.ContainsFocus + " " + editor.Focused + " " + view.Editor.Focused + " " + view.Form.Visible);
 
                 foreach (Keys key in new[] { Keys.Left, Keys.D7 })
                 {
