@@ -83,6 +83,11 @@ namespace Renlerix.Enterprise.Infrastructure.Tests
                 Assert.Contains(Properties.Resources.ColorErrorText, message);
                 Assert.Equal(Color.FromArgb(1, 2, 3).ToArgb(), picker.SelectedColor.ToArgb());
 
+                Assert.Null(CloseMessageBox(() => Type(picker, Keys.D4, Keys.Oemcomma | Keys.Shift, Keys.D5, Keys.Oemcomma | Keys.Shift, Keys.D6, Keys.Enter)));
+                Assert.Equal(Color.FromArgb(4, 5, 6).ToArgb(), picker.SelectedColor.ToArgb());
+                Type(picker, Keys.B, Keys.L, Keys.U, Keys.E, Keys.Escape, Keys.Enter);
+                Assert.Equal(Color.FromArgb(4, 5, 6).ToArgb(), picker.SelectedColor.ToArgb());
+
                 picker.SelectedColor = Color.Transparent;
                 Raise(picker, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
                 Assert.Equal(Color.AliceBlue, picker.SelectedColor);
@@ -169,6 +174,41 @@ namespace Renlerix.Enterprise.Infrastructure.Tests
 
                 Assert.True(dropDown.Remove(presets[0]));
                 Assert.False(dropDown.Contains(presets[0]));
+
+                dropDown.SelectedObject = null;
+                Assert.Same(presets[1], dropDown.SelectedObject);
+            }
+        }
+
+        [Fact]
+        public void TextBoxDropDownReopensAfterEscapeAndCommitsOnOkInsideAPanel()
+        {
+            using (var form = new Form())
+            {
+                var panel = new Panel();
+                var dropDown = new TextBoxDropDown();
+                var other = new Button();
+                panel.Controls.Add(dropDown);
+                form.Controls.Add(other);
+                form.Controls.Add(panel);
+                var presets = new ListObject<Preset> { new Preset { Title = "First" } };
+                dropDown.LoadObjects(presets, "Title");
+                dropDown.SelectedObject = presets[0];
+                form.Show();
+                other.Focus();
+                Button button = dropDown.Controls.OfType<Button>().Single();
+                var menu = (ContextMenuStrip)typeof(TextBoxDropDown).GetField("contextMenuStrip", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dropDown);
+
+                button.PerformClick();
+                menu.Close(ToolStripDropDownCloseReason.Keyboard);
+                button.PerformClick();
+                Assert.True(menu.Visible);
+                menu.Close(ToolStripDropDownCloseReason.Keyboard);
+
+                dropDown.Controls.OfType<TextBox>().Single().Text = "Kept";
+                form.DialogResult = DialogResult.OK;
+                form.Close();
+                Assert.Equal("Kept", presets[0].Title);
             }
         }
 
@@ -262,6 +302,13 @@ namespace Renlerix.Enterprise.Infrastructure.Tests
                     bar.DrawToBitmap(bitmap, new Rectangle(0, 0, 200, 60));
                     Assert.NotEqual(Color.White.ToArgb(), bitmap.GetPixel(100, 30).ToArgb());
                 }
+                using (var bitmap = new Bitmap(200, 60))
+                using (var graphics = Graphics.FromImage(bitmap))
+                {
+                    graphics.Clear(Color.White);
+                    Raise(bar, "OnPaint", new PaintEventArgs(graphics, new Rectangle(100, 0, 100, 60)));
+                    Assert.NotEqual(Color.White.ToArgb(), bitmap.GetPixel(150, 30).ToArgb());
+                }
 
                 bar.Value = 0;
                 bar.DrawText = true;
@@ -308,6 +355,44 @@ namespace Renlerix.Enterprise.Infrastructure.Tests
 
                 Assert.Equal(106, first.Left);
                 Assert.Equal(106, second.Left);
+            }
+        }
+
+        [Fact]
+        public void RightToLeftColumnsAreFoundInsideContainers()
+        {
+            using (var form = new Form { Width = 400, RightToLeft = RightToLeft.Yes })
+            {
+                var label = new Label { Left = 300, Top = 10, Width = 60, Text = "A" };
+                var box = new TextBox { Left = 100, Top = 10, Width = 150 };
+                var group = new GroupBox { Left = 50, Top = 40, Width = 330, Height = 100 };
+                var innerLabel = new Label { Left = 250, Top = 20, Width = 60, Text = "B" };
+                var innerBox = new TextBox { Left = 50, Top = 20, Width = 150 };
+                group.Controls.AddRange(new Control[] { innerLabel, innerBox });
+                form.Controls.AddRange(new Control[] { label, box, group });
+                form.Show();
+
+                var alignment = new ControlColumnAlignment(form, label, box);
+
+                Assert.Equal(new Control[] { label, innerLabel, box, innerBox }, alignment);
+            }
+        }
+
+        [Fact]
+        public void TheFirstVisibleSelectionMayStartAtTheTop()
+        {
+            using (var form = new Form())
+            {
+                var list = new ListView { View = View.Details, HeaderStyle = ColumnHeaderStyle.None, Dock = DockStyle.Fill };
+                list.Columns.Add("Name", 100);
+                list.Items.Add("one");
+                list.Items.Add("two");
+                form.Controls.Add(list);
+                form.Show();
+                list.Items[0].Selected = true;
+                list.Items[1].Selected = true;
+
+                Assert.Equal("one", list.FindFirstSelectedVisibleItem().Text);
             }
         }
     }

@@ -85,6 +85,8 @@ namespace Renlerix.Enterprise.Infrastructure.Tests
             Assert.Equal(0, Shape.Square.GetIntAttribute<MaximumAttribute>());
             Assert.Equal("Round one", Shape.Circle.GetDescription());
             Assert.Equal("Square", Shape.Square.GetDescription());
+            Assert.Equal("7", ((Shape)7).GetDescription());
+            Assert.Equal(0, ((Shape)7).GetIntAttribute<MaximumAttribute>());
             Assert.Equal("Shape type", Shape.Square.GetAttribute<NameAttribute>().Value);
             Assert.Equal("Shape type", typeof(Shape).GetStringAttribute<NameAttribute>());
             Assert.Equal("none", typeof(Box).GetStringAttribute<NameAttribute>("none"));
@@ -166,6 +168,11 @@ namespace Renlerix.Enterprise.Infrastructure.Tests
             Assert.NotSame(payload, clone);
             Assert.Equal("abc", clone.Text);
             Assert.Equal(new[] { 1, 2 }, back.Numbers);
+            using (var stream = new System.IO.MemoryStream())
+            {
+                new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, payload);
+                Assert.Equal(stream.Length, payload.SerializeToString().Length);
+            }
         }
 
         [Fact]

@@ -65,6 +65,30 @@ namespace Renlerix.Enterprise.Infrastructure.Tests
             Assert.Equal(new[] { "On", "Count", "Ratio", "Name", "Name", "On" }, changes);
             Assert.Throws<ArgumentException>(() => list.Set("", "v"));
             Assert.True(list.Clone().Select(p => p.Name).SequenceEqual(new[] { "Count", "Ratio", "Name" }));
+            list.Set("Name", (string)null);
+            Assert.Null(list.Get("Name").Value);
+        }
+
+        [Fact]
+        public void StoredValuesReadTheSameUnderACommaDecimalCulture()
+        {
+            var list = new ParameterList();
+            list.Set("Ratio", 1.5);
+            list.Set("Day", new DateTime(2026, 12, 31));
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                list.Set("Text", "2.5", ParameterType.Double);
+                Assert.Equal(1.5, list.GetDouble("Ratio"));
+                Assert.Equal(new DateTime(2026, 12, 31), list.GetDateTime("Day"));
+                Assert.False(list.Get("Day").Mismatch);
+                Assert.Equal(2.5, list.GetDouble("Text"));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]
@@ -238,6 +262,11 @@ namespace Renlerix.Enterprise.Infrastructure.Tests
                 Assert.True(((ToolStripButton)toolStrip.Items[1]).Checked);
                 Assert.False(((ToolStripButton)toolStrip.Items[0]).Checked);
                 Assert.Equal("Gain", tabs.TabPages[1].Controls.OfType<ParameterEditorControl>().Single().Parameters.Single().Name);
+
+                TabPage old = tabs.TabPages[0];
+                editor.ListProvider = new Provider();
+                Assert.True(old.IsDisposed);
+                Assert.Equal(2, tabs.TabPages.Count);
             }
         }
     }

@@ -26,6 +26,17 @@ namespace Renlerix.Enterprise.Infrastructure.Tests
         [ResourceTitle("ColorErrorText"), ResourceMessage("InvalidColorText")] BadColour,
     }
 
+    public class MissingResources
+    {
+        public static System.Resources.ResourceManager ResourceManager { get; } = new System.Resources.ResourceManager("No.Such.Resources", typeof(MissingResources).Assembly);
+    }
+
+    [ResourceType(typeof(MissingResources))]
+    public enum Lost
+    {
+        [Description("Nothing could be read"), ResourceTitle("ColorErrorText"), ResourceMessage("InvalidColorText")] Message,
+    }
+
     [ResourceType(typeof(Properties.Resources)), ResourceName("ValueText"), ResourceImageName("help")]
     public class Form1
     {
@@ -79,6 +90,7 @@ namespace Renlerix.Enterprise.Infrastructure.Tests
             Assert.StartsWith("The entered color is not valid", exception.Message);
             Assert.Equal(MessageBoxIcon.Information, exception.Icon);
             Assert.Equal(MessageBoxIcon.Warning, warning.Icon);
+            Assert.Equal("Nothing could be read", new MessageException(Lost.Message).Message);
         }
 
         [Fact]
@@ -131,6 +143,22 @@ namespace Renlerix.Enterprise.Infrastructure.Tests
             list.Add(3);
 
             Assert.All(queries, query => Assert.Equal(new[] { 1, 2 }, query));
+
+            var big = new SynchronizedList<int>(Enumerable.Range(0, 1000));
+            bool done = false;
+            int writes = 0;
+            var writer = Task.Run(() => { while (!done) { big.Add(4); big.RemoveAt(big.Count - 1); writes++; } });
+            try
+            {
+                System.Threading.SpinWait.SpinUntil(() => writes > 0);
+                for (int walk = 0; walk < 200; walk++)
+                    foreach (int value in big) { }
+            }
+            finally
+            {
+                done = true;
+                writer.Wait();
+            }
         }
     }
 }

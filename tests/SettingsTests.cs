@@ -120,6 +120,11 @@ namespace Renlerix.Enterprise.Infrastructure.Tests
                 Assert.Equal(new[] { false, true }, editors.Select(e => e.Visible));
                 Assert.Same(pages.List.Last(), editors[1].Settings);
                 Assert.Equal(1, applied);
+
+                form.InitializeSettings(pages);
+                Assert.Equal(2, list.Items.Count);
+                Assert.True(editors.All(e => e.IsDisposed));
+                Assert.Equal(2, form.Controls.Find("centerPanel", true).Single().Controls.OfType<SettingsPage>().Count());
             }
         }
 

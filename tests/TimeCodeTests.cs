@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Renlerix.Enterprise.Infrastructure.TimeCode;
@@ -103,6 +104,32 @@ namespace Renlerix.Enterprise.Infrastructure.Tests
             Assert.Contains("FrameRate=\"50i\"", System.Text.Encoding.UTF8.GetString(stream.ToArray()));
             Assert.Equal(I50, back.FrameRate);
             Assert.Equal(30, back.TotalFrames);
+        }
+
+        [Fact]
+        public void AFractionalRateReadsBackUnderACommaDecimalCulture()
+        {
+            FrameRate rate = FrameRateType._59_94.ToFrameRate();
+            var stream = new System.IO.MemoryStream();
+            stream.WriteObject(new TimeCodeObject(30, rate), "Time", typeof(TimeCodeObject), true);
+            stream.Position = 0;
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(rate, stream.ReadObject<TimeCodeObject>().FrameRate);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void EqualTimeCodesFindEachOtherInASet()
+        {
+            Assert.Contains(new TC(P25, "+00:00:02.00"), new HashSet<TC> { new TC(P25, "00:00:02.00") });
+            Assert.Contains(new TimeCodeObject(50, P25), new HashSet<TimeCodeObject> { new TimeCodeObject(50, P25) });
         }
 
         [Fact]

@@ -83,7 +83,7 @@ namespace Renlerix.Enterprise.Infrastructure.Tests
         {
             var record = new Record
             {
-                Id = 42, Title = "A & B", Ratio = 0.25, Flag = true, Tags = { "x", "y" },
+                Id = 42, Title = "A & B", Ratio = 0.1 + 0.2, Flag = true, Tags = { "x", "y" },
                 Numbers = new[] { 7, 8, 9 }, Words = new[] { "p", "q" }, Colour = Color.FromArgb(10, 20, 30, 40),
                 Area = new Size(3, 4), Font = new Font("DejaVu Sans", 9.5f, FontStyle.Bold), Key = Guid.NewGuid(),
                 Span = TimeSpan.FromSeconds(90), Mood = Mood.Busy, Data = new byte[] { 1, 2, 255 },
@@ -101,7 +101,7 @@ namespace Renlerix.Enterprise.Infrastructure.Tests
             Assert.DoesNotContain("Retries", xml);
             Assert.Equal(42, back.Id);
             Assert.Equal("A & B", back.Title);
-            Assert.Equal(0.25, back.Ratio);
+            Assert.Equal(0.1 + 0.2, back.Ratio);
             Assert.True(back.Flag);
             Assert.Equal(new[] { "x", "y" }, back.Tags);
             Assert.Equal(new[] { 7, 8, 9 }, back.Numbers);

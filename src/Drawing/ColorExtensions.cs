@@ -13,8 +13,7 @@ namespace Renlerix.Enterprise.Infrastructure.Drawing
         public static Image DrawImage(this Color color, Size size)
         {
             var image = new Bitmap(size.Width, size.Height);
-            var brush = new SolidBrush(color);
-
+            using (var brush = new SolidBrush(color))
             using (var graphics = Graphics.FromImage(image))
             {
                 graphics.FillRectangle(brush, 0, 0, size.Width, size.Height);

@@ -40,6 +40,8 @@ namespace Renlerix.Enterprise.Infrastructure.Exceptions
 			}
 			catch
 			{
+				// A failed look-up shows the message's description or name rather than nothing.
+				message = messageType.GetDescription();
 			}
 		}
 

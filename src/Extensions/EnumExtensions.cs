@@ -4,6 +4,7 @@
  * itself and falls back to the enumeration type's own attributes. The two-parameter form reads the
  * Value of a ValueAttribute subclass found on the member only; the typed helpers call it with
  * fixed defaults. GetDescription returns DescriptionAttribute text, or otherwise the member name.
+ * A value that names no single member, such as combined flags, has no field and so no attributes.
  */
 using System;
 using System.ComponentModel;
@@ -22,7 +23,7 @@ namespace Renlerix.Enterprise.Infrastructure.Extensions
             Type type = value.GetType();
 
             FieldInfo fieldInfo = type.GetField(value.ToString());
-            object[] attributes = fieldInfo.GetCustomAttributes(typeof(AttributeType), false);
+            object[] attributes = fieldInfo?.GetCustomAttributes(typeof(AttributeType), false) ?? new object[0];
 
             // A member-level attribute wins; the type-level attribute is used only when the member
             // has none.
@@ -55,7 +56,7 @@ namespace Renlerix.Enterprise.Infrastructure.Extensions
 
             Type type = value.GetType();
             FieldInfo fieldInfo = type.GetField(value.ToString());
-            object[] attributes = fieldInfo.GetCustomAttributes(typeof(AttributeType), false);
+            object[] attributes = fieldInfo?.GetCustomAttributes(typeof(AttributeType), false) ?? new object[0];
 
             // Unlike the one-parameter form, there is no fallback to attributes on the enumeration
             // type.
@@ -109,7 +110,7 @@ namespace Renlerix.Enterprise.Infrastructure.Extensions
             Type type = value.GetType();
 
             FieldInfo fieldInfo = type.GetField(value.ToString());
-            object[] attributes = fieldInfo.GetCustomAttributes(typeof(DescriptionAttribute), false);
+            object[] attributes = fieldInfo?.GetCustomAttributes(typeof(DescriptionAttribute), false) ?? new object[0];
 
             if (attributes.Length == 0)
             {

@@ -56,7 +56,7 @@ namespace Renlerix.Enterprise.Infrastructure.Extensions {
 			using (MemoryStream memoryStream = new MemoryStream()) {
 				binaryFormatter.Serialize(memoryStream, value);
 
-				byte[] buffer = memoryStream.GetBuffer();
+				byte[] buffer = memoryStream.ToArray();
 				StringBuilder sb = new StringBuilder(buffer.Length);
 				for (int index = 0; index < buffer.Length; index++) {
 					sb.Append((char)buffer[index]);

@@ -11,7 +11,7 @@ namespace Renlerix.Enterprise.Infrastructure.Objects
     /// done with the list objects methods.
     /// </summary>
     /// <typeparam name="TValue">Type of values stored in the list</typeparam>
-    public class SynchronizedList<TValue> : IEnumerable<TValue>
+    public class SynchronizedList<TValue> : IEnumerable<TValue>, IDisposable
     {
         private readonly List<TValue> innerList;
         private readonly ReaderWriterLockSlim lockSlim;
@@ -304,6 +304,11 @@ namespace Renlerix.Enterprise.Infrastructure.Objects
             }
         }
 
+        public void Dispose()
+        {
+            this.lockSlim.Dispose();
+        }
+
         public void ForEach(Action<TValue> action)
         {
             this.lockSlim.EnterReadLock();
@@ -322,7 +327,8 @@ namespace Renlerix.Enterprise.Infrastructure.Objects
             this.lockSlim.EnterReadLock();
             try
             {
-                return this.innerList.GetEnumerator();
+                // A snapshot taken under the lock, so a foreach never walks the list as it changes.
+                return this.innerList.ToList().GetEnumerator();
             }
             finally
             {

@@ -2,6 +2,7 @@
  * Holds a named string value with a ParameterType. XmlSerializer stores it as three attributes.
  */
 using System;
+using System.Globalization;
 using System.Xml.Serialization;
 using Renlerix.Enterprise.Infrastructure.Resources;
 
@@ -77,8 +78,8 @@ namespace Renlerix.Enterprise.Infrastructure.Parameters
                 switch (Type)
                 {
                     case ParameterType.Bool: return !bool.TryParse(Value, out boolean);
-                    case ParameterType.DateTime: return !DateTime.TryParse(Value, out time);
-                    case ParameterType.Double: return !double.TryParse(Value, out real);
+                    case ParameterType.DateTime: return !DateTime.TryParse(Value, CultureInfo.InvariantCulture, DateTimeStyles.None, out time);
+                    case ParameterType.Double: return !double.TryParse(Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out real);
                     case ParameterType.Integer: return !long.TryParse(Value, out integer);
                     default: return false;
                 }

@@ -261,7 +261,7 @@ namespace Renlerix.Enterprise.Infrastructure.Parameters
                 var parameter = this.FirstOrDefault(x => x.Name == name);
                 if (parameter == null || parameter.Type != ParameterType.DateTime) return defaultValue;
                 DateTime value;
-                return (DateTime.TryParse(parameter.Value, out value)) ? value : defaultValue;
+                return (DateTime.TryParse(parameter.Value, CultureInfo.InvariantCulture, DateTimeStyles.None, out value)) ? value : defaultValue;
             }
         }
 
@@ -272,7 +272,7 @@ namespace Renlerix.Enterprise.Infrastructure.Parameters
                 var parameter = this.FirstOrDefault(x => x.Name == name);
                 if (parameter == null || parameter.Type != ParameterType.Double) return defaultValue;
                 double value;
-                return (double.TryParse(parameter.Value, out value)) ? value : defaultValue;
+                return (double.TryParse(parameter.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value)) ? value : defaultValue;
             }
         }
 
@@ -385,7 +385,7 @@ namespace Renlerix.Enterprise.Infrastructure.Parameters
 
         public void Set(string name, string value)
         {
-            Set(name, value.ToString(CultureInfo.InvariantCulture), ParameterType.String);
+            Set(name, value, ParameterType.String);
         }
 
         /// <summary>
@@ -445,10 +445,10 @@ namespace Renlerix.Enterprise.Infrastructure.Parameters
                     return bool.TryParse(value, out boolean) ? boolean.ToString(CultureInfo.InvariantCulture) : value;
                 case ParameterType.DateTime:
                     DateTime time;
-                    return DateTime.TryParse(value, out time) ? time.ToString(CultureInfo.InvariantCulture) : value;
+                    return DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.None, out time) ? time.ToString(CultureInfo.InvariantCulture) : value;
                 case ParameterType.Double:
                     double real;
-                    return double.TryParse(value, out real) ? real.ToString(CultureInfo.InvariantCulture) : value;
+                    return double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out real) ? real.ToString(CultureInfo.InvariantCulture) : value;
                 case ParameterType.Integer:
                     long integer;
                     return long.TryParse(value, out integer) ? integer.ToString(CultureInfo.InvariantCulture) : value;

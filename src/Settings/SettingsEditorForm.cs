@@ -100,7 +100,12 @@ namespace Renlerix.Enterprise.Infrastructure.Settings
         /// </summary>
         public void InitializeSettings(ISettingsList settingsList)
         {
+            foreach (var oldEditor in editors.Values)
+            {
+                oldEditor.Dispose();
+            }
             editors.Clear();
+            menuListBox.Items.Clear();
             SuspendLayout();
 
             Text = settingsList.Name;

@@ -526,8 +526,8 @@ namespace Renlerix.Enterprise.Infrastructure.TimeCode
 
 		public override int GetHashCode()
 		{
-			// Mixes the field count, the rate's hash and signed as 0 or 1.
-			return totalFields ^ frameRate.GetHashCode() ^ System.Convert.ToInt32(signed);
+			// Mixes the field count and the rate's hash; Signed is left out, as Equals leaves it out.
+			return totalFields ^ frameRate.GetHashCode();
 		}
 	}
 }

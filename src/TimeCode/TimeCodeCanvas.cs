@@ -178,6 +178,7 @@ namespace Renlerix.Enterprise.Infrastructure.TimeCode
             colonSize = TextRenderer.MeasureText(g, ":", Font, max, flags);
             periodSize = TextRenderer.MeasureText(g, ".", Font, max, flags);
             timeCodeSize = TextRenderer.MeasureText(g, "00:00:00.00", Font, max, flags);
+            g.Dispose();
 
             // The vertical position comes from the control height and the measured text height,
             // shifted by TextVerticalOffset and one pixel upward.
@@ -260,8 +261,8 @@ namespace Renlerix.Enterprise.Infrastructure.TimeCode
                         fgColor = SystemColors.GrayText;
                     }
 
-                    var brush = new SolidBrush(bgColor);
-                    g.FillRectangle(brush, 0, 0, Width, Height);
+                    using (var brush = new SolidBrush(bgColor))
+                        g.FillRectangle(brush, 0, 0, Width, Height);
 
                     var rect = new Rectangle(offset, timeCodeSize);
 

@@ -392,6 +392,11 @@ namespace Renlerix.Enterprise.Infrastructure.TimeCode
             }
         }
 
+        public override int GetHashCode()
+        {
+            return totalFrames ^ frameRate.GetHashCode();
+        }
+
         public override string ToString()
         {
             int h = Math.Abs(Hours);

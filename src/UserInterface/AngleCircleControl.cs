@@ -78,6 +78,8 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface {
         }
 
         private void UpdatePens() {
+            circlePen?.Dispose();
+            linePen?.Dispose();
             if(mouseDown) {
                 circlePen = new Pen(SystemColors.GrayText, circleWidth);
                 linePen = new Pen(SystemColors.GrayText, circleWidth);
@@ -160,6 +162,10 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface {
         protected override void Dispose(bool disposing) {
             if(disposing && (components != null)) {
                 components.Dispose();
+            }
+            if(disposing) {
+                circlePen.Dispose();
+                linePen.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -211,16 +211,18 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
         {
             CornerRadius *= 2;
             var RoundedImage = new Bitmap(StartImage.Width, StartImage.Height);
-            Graphics g = Graphics.FromImage(RoundedImage);
-            g.Clear(BackgroundColor);
-            g.SmoothingMode = SmoothingMode.AntiAlias;
-            Brush brush = new TextureBrush(StartImage);
-            var gp = new GraphicsPath();
-            gp.AddArc(0, 0, CornerRadius, CornerRadius, 180, 90);
-            gp.AddArc(RoundedImage.Width - CornerRadius, 0, CornerRadius, CornerRadius, 270, 90);
-            gp.AddArc(RoundedImage.Width - CornerRadius, RoundedImage.Height - CornerRadius, CornerRadius, CornerRadius, 0, 90);
-            gp.AddArc(0, RoundedImage.Height - CornerRadius, CornerRadius, CornerRadius, 90, 90);
-            g.FillPath(brush, gp);
+            using (Graphics g = Graphics.FromImage(RoundedImage))
+            using (Brush brush = new TextureBrush(StartImage))
+            using (var gp = new GraphicsPath())
+            {
+                g.Clear(BackgroundColor);
+                g.SmoothingMode = SmoothingMode.AntiAlias;
+                gp.AddArc(0, 0, CornerRadius, CornerRadius, 180, 90);
+                gp.AddArc(RoundedImage.Width - CornerRadius, 0, CornerRadius, CornerRadius, 270, 90);
+                gp.AddArc(RoundedImage.Width - CornerRadius, RoundedImage.Height - CornerRadius, CornerRadius, CornerRadius, 0, 90);
+                gp.AddArc(0, RoundedImage.Height - CornerRadius, CornerRadius, CornerRadius, 90, 90);
+                g.FillPath(brush, gp);
+            }
             return RoundedImage;
         }
 
@@ -246,6 +248,7 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
 
             gfx.FillPath(brush, gfxPath);
             gfx.DrawPath(DrawPen,gfxPath);
+            gfxPath.Dispose();
         }
 
         string GetColorName(Color color)
@@ -275,40 +278,50 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
                 backgroundColor = SystemColors.Highlight;
             }
 
-            DrawRoundedRectangle(e.Graphics, e.ClipRectangle, 2, new Pen(Color.DarkGray), new SolidBrush(BackColor));
+            using (var pen = new Pen(Color.DarkGray))
+            using (var brush = new SolidBrush(BackColor))
+                DrawRoundedRectangle(e.Graphics, ClientRectangle, 2, pen, brush);
 
             if (buttonHighlighted)
             {
-                DrawRoundedRectangle(e.Graphics, colorSwatchRectangle, 2, new Pen(Color.DarkGray), Brushes.Transparent);
+                using (var pen = new Pen(Color.DarkGray))
+                    DrawRoundedRectangle(e.Graphics, colorSwatchRectangle, 2, pen, Brushes.Transparent);
                 var smallColorSwatchRectangle = new Rectangle(colorSwatchRectangle.X + 2, colorSwatchRectangle.Y + 2,
                                                               colorSwatchRectangle.Width - 4,
                                                               colorSwatchRectangle.Height - 4);
-                DrawRoundedRectangle(e.Graphics, smallColorSwatchRectangle, 2, new Pen(Color.Black), new SolidBrush(color));
+                using (var pen = new Pen(Color.Black))
+                using (var brush = new SolidBrush(color))
+                    DrawRoundedRectangle(e.Graphics, smallColorSwatchRectangle, 2, pen, brush);
             }
             else
             {
-                DrawRoundedRectangle(e.Graphics, colorSwatchRectangle, 2, new Pen(Color.Black), new SolidBrush(color));
+                using (var pen = new Pen(Color.Black))
+                using (var brush = new SolidBrush(color))
+                    DrawRoundedRectangle(e.Graphics, colorSwatchRectangle, 2, pen, brush);
             }
 
             string text = colorName.Length > 0 ? colorName.ToString() : GetColorName(color);
 
-            var textClipRectangle = new Rectangle(e.ClipRectangle.Left + colorSwatchRectangle.Width, e.ClipRectangle.Top,
-                                                  e.ClipRectangle.Width - (colorSwatchRectangle.Width + dropDownButtonRectangle.Width),
-                                                  e.ClipRectangle.Height);
+            var textClipRectangle = new Rectangle(ClientRectangle.Left + colorSwatchRectangle.Width, ClientRectangle.Top,
+                                                  ClientRectangle.Width - (colorSwatchRectangle.Width + dropDownButtonRectangle.Width),
+                                                  ClientRectangle.Height);
             var textSize = TextRenderer.MeasureText(e.Graphics, text, Font);
-            var textLocation = new PointF(e.ClipRectangle.X + colorSwatchRectangle.Width + 3,
-                                          (e.ClipRectangle.Height - textSize.Height) / 2);
+            var textLocation = new PointF(ClientRectangle.X + colorSwatchRectangle.Width + 3,
+                                          (ClientRectangle.Height - textSize.Height) / 2);
 
-            e.Graphics.FillRectangle(new SolidBrush(backgroundColor), new Rectangle(
-                new Point((int)textLocation.X,(int)textLocation.Y), textSize));
+            using (var brush = new SolidBrush(backgroundColor))
+                e.Graphics.FillRectangle(brush, new Rectangle(
+                    new Point((int)textLocation.X,(int)textLocation.Y), textSize));
 
-            e.Graphics.DrawString(text, Font, new SolidBrush(textColor), textLocation);
+            using (var brush = new SolidBrush(textColor))
+                e.Graphics.DrawString(text, Font, brush, textLocation);
 
             if (colorPickerButtonVisible || DesignMode)
             {
-                dropDownButtonRectangle = new Rectangle(e.ClipRectangle.X + e.ClipRectangle.Width - (dropDownButtonRectangle.Width + 1),
-                    e.ClipRectangle.Top, dropDownButtonRectangle.Width, e.ClipRectangle.Height - 1);
-                DrawRoundedRectangle(e.Graphics, dropDownButtonRectangle, 2, new Pen(Color.DarkGray), Brushes.LightGray);
+                dropDownButtonRectangle = new Rectangle(ClientRectangle.X + ClientRectangle.Width - (dropDownButtonRectangle.Width + 1),
+                    ClientRectangle.Top, dropDownButtonRectangle.Width, ClientRectangle.Height - 1);
+                using (var pen = new Pen(Color.DarkGray))
+                    DrawRoundedRectangle(e.Graphics, dropDownButtonRectangle, 2, pen, Brushes.LightGray);
                 
                 Image downImage = RoundCorners(Properties.Resources.down, 2, Color.Transparent);
                 int x = dropDownButtonRectangle.X + ((dropDownButtonRectangle.Width - downImage.Width) / 2);
@@ -316,13 +329,14 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
 
                 e.Graphics.DrawImage(downImage, new Point((x < 0 ? dropDownButtonRectangle.X : x),
                                                           (y < 0 ? dropDownButtonRectangle.Y : y)));
+                downImage.Dispose();
             }
         }
 
         void RenderFlatButton(PaintEventArgs e)
         {
 
-            if (e.ClipRectangle.Height - 2 <= 0 || e.ClipRectangle.Width - 2 <= 0)
+            if (ClientRectangle.Height - 2 <= 0 || ClientRectangle.Width - 2 <= 0)
                 return;
 
             if (IsVisualStyleRenderSupported)
@@ -333,40 +347,43 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
 
             var customColor = new Pen(Color.FromArgb(91, 178, 255));
             var fillColor = Color.FromArgb(216, 235, 255);
-            var drawArea = new Rectangle(e.ClipRectangle.X + 1, e.ClipRectangle.Y + 1, e.ClipRectangle.Width - 2, e.ClipRectangle.Height - 2);
+            var drawArea = new Rectangle(ClientRectangle.X + 1, ClientRectangle.Y + 1, ClientRectangle.Width - 2, ClientRectangle.Height - 2);
             Color fillerColor = SelectedColor == Color.Transparent ? (BackColor == Color.Transparent ? SystemColors.Control : BackColor) : SelectedColor;
 
             if (buttonDepressed)
             {
                 if (!UseVisualStylesIfPossible)
-                    e.Graphics.DrawRectangle(customColor, new Rectangle(e.ClipRectangle.X, e.ClipRectangle.Y, e.ClipRectangle.Width - 1, e.ClipRectangle.Height - 1));
+                    e.Graphics.DrawRectangle(customColor, new Rectangle(ClientRectangle.X, ClientRectangle.Y, ClientRectangle.Width - 1, ClientRectangle.Height - 1));
                 else
-                    ControlPaint.DrawBorder3D(e.Graphics, e.ClipRectangle, Border3DStyle.SunkenOuter);
+                    ControlPaint.DrawBorder3D(e.Graphics, ClientRectangle, Border3DStyle.SunkenOuter);
 
-                e.Graphics.FillRectangle(new SolidBrush(Darken(Blend(fillerColor, fillColor), .9)), drawArea);
+                using (var brush = new SolidBrush(Darken(Blend(fillerColor, fillColor), .9)))
+                    e.Graphics.FillRectangle(brush, drawArea);
             }
             else
             {
                 if (buttonHighlighted)
                 {
                     if (!UseVisualStylesIfPossible)
-                        e.Graphics.DrawRectangle(customColor, new Rectangle(e.ClipRectangle.X, e.ClipRectangle.Y, e.ClipRectangle.Width - 1, e.ClipRectangle.Height - 1));
+                        e.Graphics.DrawRectangle(customColor, new Rectangle(ClientRectangle.X, ClientRectangle.Y, ClientRectangle.Width - 1, ClientRectangle.Height - 1));
                     else
-                        ControlPaint.DrawBorder3D(e.Graphics, e.ClipRectangle, Border3DStyle.RaisedInner);
+                        ControlPaint.DrawBorder3D(e.Graphics, ClientRectangle, Border3DStyle.RaisedInner);
 
-                    e.Graphics.FillRectangle(new SolidBrush(Blend(fillerColor, fillColor)), drawArea);
+                    using (var brush = new SolidBrush(Blend(fillerColor, fillColor)))
+                        e.Graphics.FillRectangle(brush, drawArea);
                 }
             }
+            customColor.Dispose();
         }
 
         void RenderToolbarButton(PaintEventArgs e)
         {
-            if (e.ClipRectangle.Height - 9 <= 0 || e.ClipRectangle.Width - 10 <= 0)
+            if (ClientRectangle.Height - 9 <= 0 || ClientRectangle.Width - 10 <= 0)
                 return;
 
-            int frameX = e.ClipRectangle.X + 5;
-            int frameY = e.ClipRectangle.Y + 5;
-            var frameRectangle = new Rectangle(frameX, frameY, e.ClipRectangle.Width - 10, e.ClipRectangle.Height - 9);
+            int frameX = ClientRectangle.X + 5;
+            int frameY = ClientRectangle.Y + 5;
+            var frameRectangle = new Rectangle(frameX, frameY, ClientRectangle.Width - 10, ClientRectangle.Height - 9);
             var bottomRectangle = new Rectangle(frameRectangle.X + 1, frameRectangle.Y + 1, frameRectangle.Width - 2, frameRectangle.Height - 2);
             Color color = SelectedColor == Color.Transparent ? backColor : SelectedColor;
 
@@ -376,21 +393,23 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
             if (buttonDepressed)
             {
                 int half = ClientRectangle.Width / 2;
-                var p1 = new Point(e.ClipRectangle.X + half, e.ClipRectangle.Y);
-                var p2 = new Point(e.ClipRectangle.X + half, e.ClipRectangle.Y + e.ClipRectangle.Height);
+                var p1 = new Point(ClientRectangle.X + half, ClientRectangle.Y);
+                var p2 = new Point(ClientRectangle.X + half, ClientRectangle.Y + ClientRectangle.Height);
 
                 if (!IsVisualStyleRenderSupported)
-                    DrawRoundedRectangle(e.Graphics, e.ClipRectangle,
-                                         5, new Pen(Color.DimGray), new LinearGradientBrush(p1, p2, Darken(BackColor, .7), BackColor));
+                    using (var pen = new Pen(Color.DimGray))
+                    using (var brush = new LinearGradientBrush(p1, p2, Darken(BackColor, .7), BackColor))
+                        DrawRoundedRectangle(e.Graphics, ClientRectangle, 5, pen, brush);
                 
-                e.Graphics.FillRectangle(new SolidBrush(SystemColors.Control), bottomRectangle);
+                e.Graphics.FillRectangle(SystemBrushes.Control, bottomRectangle);
                 ControlPaint.DrawBorder3D(e.Graphics, frameRectangle, Border3DStyle.SunkenOuter);
             }
             else if (buttonHighlighted)
             {
                 if (!IsVisualStyleRenderSupported)
-                    DrawRoundedRectangle(e.Graphics, e.ClipRectangle,
-                                         5, new Pen(Color.DarkGray), new SolidBrush(BackColor));
+                    using (var pen = new Pen(Color.DarkGray))
+                    using (var brush = new SolidBrush(BackColor))
+                        DrawRoundedRectangle(e.Graphics, ClientRectangle, 5, pen, brush);
 
                 ControlPaint.DrawBorder3D(e.Graphics, frameRectangle, Border3DStyle.SunkenInner);
             }
@@ -398,7 +417,8 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
             {
                 ControlPaint.DrawBorder3D(e.Graphics, frameRectangle, Border3DStyle.Sunken);
             }
-            e.Graphics.FillRectangle(new SolidBrush(color), bottomRectangle);
+            using (var brush = new SolidBrush(color))
+                e.Graphics.FillRectangle(brush, bottomRectangle);
         }
 
         protected override void OnPaint(PaintEventArgs e)
@@ -411,9 +431,9 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
 
             if(DesignMode || (ButtonBorderColor != Color.Transparent))
             {
-                ControlPaint.DrawBorder3D(e.Graphics, e.ClipRectangle, Border3DStyle.Flat);                
-                e.Graphics.DrawRectangle(new Pen(ButtonBorderColor == Color.Transparent ? Color.Gray : ButtonBorderColor), 
-                                            new Rectangle(e.ClipRectangle.X, e.ClipRectangle.Y,e.ClipRectangle.Width - 1, e.ClipRectangle.Height - 1));                
+                ControlPaint.DrawBorder3D(e.Graphics, ClientRectangle, Border3DStyle.Flat);                
+                using (var pen = new Pen(ButtonBorderColor == Color.Transparent ? Color.Gray : ButtonBorderColor))
+                    e.Graphics.DrawRectangle(pen, new Rectangle(ClientRectangle.X, ClientRectangle.Y,ClientRectangle.Width - 1, ClientRectangle.Height - 1));                
             }
 
             if (style == ColorControlStyles.FlatButtonStyle)
@@ -651,7 +671,7 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
                 {
                     colorName.Append((char)('0' + (e.KeyCode - Keys.NumPad0)));
                 }
-                else if ((e.Shift || capsLock))
+                else if ((e.Shift || capsLock) && e.KeyCode >= Keys.A && e.KeyCode <= Keys.Z)
                 {
                     colorName.Append(Convert.ToChar(e.KeyCode));
                 }
@@ -664,6 +684,9 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
                             break;
                         case Keys.OemPeriod:
                             colorName.Append('.');
+                            break;
+                        case Keys.OemMinus:
+                            colorName.Append('-');
                             break;
                         default:
                             colorName.Append(char.ToLower(Convert.ToChar(e.KeyCode)));
@@ -702,6 +725,7 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
                 case Keys.Escape:
                     if (colorPicker.Visible)
                         colorPicker.Hide();
+                    colorName.Clear();
                     SelectedColor = color;
                     Invalidate();
                     break;                
@@ -738,6 +762,7 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
                 {
                     components.Dispose();
                 }
+                colorPicker.Dispose();
             }
             base.Dispose(disposing);
         }

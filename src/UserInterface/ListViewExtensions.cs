@@ -54,7 +54,7 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
     {
       foreach (ListViewItem selectedItem in listView.SelectedItems)
       {
-        if (selectedItem.Bounds.Y > 0 && selectedItem.Bounds.Y < listView.ClientRectangle.Height)
+        if (selectedItem.Bounds.Y >= 0 && selectedItem.Bounds.Y < listView.ClientRectangle.Height)
           return selectedItem;
       }
       return (ListViewItem) null;

@@ -128,13 +128,13 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface {
 			Graphics graphics = e.Graphics;
 			var textSize = graphics.MeasureString( this.Text, this.Font );
 			VisualStyleRenderer renderer = VisualStyleRenderer.IsSupported ? new VisualStyleRenderer( VisualStyleElement.ProgressBar.Chunk.Normal ) : null;
-			var barWidth = this.IsTextAlignedRight ? textSize.Width + 3 : e.ClipRectangle.Width;
+			var barWidth = this.IsTextAlignedRight ? textSize.Width + 3 : this.ClientRectangle.Width;
 
-			var barX = e.ClipRectangle.Width - barWidth;
+			var barX = this.ClientRectangle.Width - barWidth;
 			var barHeight = (Minimum == 0 && Maximum == 0) ? 0 : (float) Math.Round( (double) barWidth * ( Value - Minimum ) / ( Maximum - Minimum ) );
 			Rectangle barRect;
 			if ( this.Minimum != this.Maximum ) {
-				barRect = new Rectangle( (int) barX, 0, (int) barHeight, e.ClipRectangle.Height );
+				barRect = new Rectangle( (int) barX, 0, (int) barHeight, this.ClientRectangle.Height );
 				if ( renderer != null ) renderer.DrawBackground( graphics, barRect, barRect );
 				else graphics.FillRectangle( SystemBrushes.Highlight, barRect );
 			}
@@ -155,12 +155,12 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface {
 					verticalAlign = StringAlignment.Far;
 				}
 
-				var textStringFormat = new StringFormat {
+				using ( var textStringFormat = new StringFormat {
 					Alignment = horizontalAlign,
 					LineAlignment = verticalAlign
-				};
+				} )
 				using ( var font = new SolidBrush( this.ForeColor ) )
-					graphics.DrawString( this.Text, this.Font, font, e.ClipRectangle, textStringFormat );
+					graphics.DrawString( this.Text, this.Font, font, this.ClientRectangle, textStringFormat );
 			}
 		}
 

@@ -32,7 +32,7 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
             this.textBox.PreviewKeyDown += this.textBox_PreviewKeyDown;
             this.textBox.LostFocus += this.textBox_LostFocus;
 
-            this.tooltip = new ToolTip();
+            this.tooltip = new ToolTip(this.components);
             this.tooltip.SetToolTip(this, string.Empty);
         }
 
@@ -126,7 +126,7 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
                         ToolStripMenuItem menuItem = item as ToolStripMenuItem;
                         if (menuItem.Tag != null)
                         {
-                            if (menuItem.Tag.GetType() == value.GetType() && menuItem.Tag.Equals(value))
+                            if (menuItem.Tag.GetType() == value?.GetType() && menuItem.Tag.Equals(value))
                             {
                                 this.ClearAllCheckedItems();
                                 if (this.CheckSelectedItems)
@@ -223,6 +223,13 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
         protected override void OnParentChanged( EventArgs e )
         {
             base.OnParentChanged( e );
+            this.RegisterFormClosingEvent();
+        }
+
+        protected override void OnHandleCreated( EventArgs e )
+        {
+            base.OnHandleCreated( e );
+            // A parent added to its form after this control was placed raises no ParentChanged here.
             this.RegisterFormClosingEvent();
         }
 
@@ -396,6 +403,15 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
             this.menuIsShowing = false;
         }
 
+        private void contextMenuStrip_Closed( object sender, ToolStripDropDownClosedEventArgs e )
+        {
+            // A click on the button closes the menu first; the flag stays so that click only hides it.
+            if (e.CloseReason != ToolStripDropDownCloseReason.AppClicked || !this.button.Bounds.Contains(this.PointToClient(Cursor.Position)))
+            {
+                this.menuIsShowing = false;
+            }
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && this.components != null)
@@ -438,6 +454,7 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
             this.contextMenuStrip.ShowCheckMargin = true;
             this.contextMenuStrip.Size = new Size(83, 4);
             this.contextMenuStrip.ItemClicked += this.contextMenuStrip_ItemClicked;
+            this.contextMenuStrip.Closed += this.contextMenuStrip_Closed;
 
             // TextBoxDropDown
             this.AutoScaleDimensions = new SizeF(6F, 13F);

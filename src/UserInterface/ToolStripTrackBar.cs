@@ -308,8 +308,6 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
 				color = System.Drawing.SystemColors.GrayText;
 			}
 
-			e.Graphics.DrawText(Text, Font, clipRegion, stringCenter, color, BackColor);
-
 			// Themed drawing when visual styles are available. Otherwise a border marks the state:
 			// sunken outer when pressed, raised inner on hover, sunken inner when checked, and
 			// none when idle and unchecked.
@@ -332,6 +330,9 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
 					ControlPaint.DrawBorder3D(e.Graphics, ClientRectangle, Border3DStyle.SunkenInner);
 				}
 			}
+
+			// Drawn after the background, so the themed background doesn't cover it.
+			e.Graphics.DrawText(Text, Font, clipRegion, stringCenter, color, BackColor);
 
 			if (Image != null)
 			{

@@ -82,7 +82,7 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
                 toolBarButtonPressed = GetRenderer(VisualStyleElement.ToolBar.Button.Pressed);
                 toolBarButtonChecked = GetRenderer(VisualStyleElement.ToolBar.Button.Checked);
                 toolBarButtonHotChecked = GetRenderer(VisualStyleElement.ToolBar.Button.HotChecked);
-                toolBarButtonDisabled = GetRenderer(VisualStyleElement.ToolBar.Button.Normal);
+                toolBarButtonDisabled = GetRenderer(VisualStyleElement.ToolBar.Button.Disabled);
                 dropDownButtonNormal = GetRenderer(VisualStyleElement.ToolBar.SplitButtonDropDown.Normal);
                 dropDownButtonHot = GetRenderer(VisualStyleElement.ToolBar.SplitButtonDropDown.Hot);
                 dropDownButtonPressed = GetRenderer(VisualStyleElement.ToolBar.SplitButtonDropDown.Pressed);

@@ -4,7 +4,7 @@
  * path. Each instance takes a snapshot of the value names under the machine's Fonts registry key.
  * FetchFilename searches those names first, then the static map, and finally guesses name.ttf.
  * InstallFont copies a file into the folder, passes it to Gdi32.AddFontResource, adds a "Name
- * (TrueType)" entry to the fonts profile section and broadcasts a message, swallowing every error.
+ * (TrueType)" entry to the fonts profile section and broadcasts a message, returning false on any error.
  */
 using System;
 using System.Collections.Generic;
@@ -13,15 +13,17 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 
+using Renlerix.Enterprise.Infrastructure.Extensions;
+
 using Microsoft.Win32;
 
 namespace Renlerix.Enterprise.Infrastructure.Windows
 {
 	[Obsolete("FontInstaller has been deprecated on 7/31/2013, please use FontManager instead.")]
-	public class FontInstaller
+	public class FontInstaller : IDisposable
 	{
 		/// <summary>
-		/// The font name fills {0} as regex text, followed by optional spaces and a parenthesized
+		/// The escaped font name fills {0}, followed by optional spaces and a parenthesized
 		/// suffix; Arial matches "Arial (TrueType)" but not "Arial Bold (TrueType)".
 		/// </summary>
 		private const string FontMatchPattern = @"^{0}\s*[(].*[)]";
@@ -55,8 +57,17 @@ namespace Renlerix.Enterprise.Infrastructure.Windows
 		}
 
 		/// <summary>
-		/// The key stays open until the finalizer runs.
+		/// The key stays open until Dispose or the finalizer runs.
 		/// </summary>
+		public void Dispose()
+		{
+			if (fontsKey != null)
+			{
+				fontsKey.Close();
+			}
+			GC.SuppressFinalize(this);
+		}
+
 		~FontInstaller()
 		{
 			if (fontsKey != null)
@@ -68,7 +79,7 @@ namespace Renlerix.Enterprise.Infrastructure.Windows
 		public string FetchFilename(string fontName)
 		{
 			// Premadde pattern for the requested font.
-			var match = string.Format(FontMatchPattern, fontName);
+			var match = string.Format(FontMatchPattern, Regex.Escape(fontName));
 
 			// Filter out font's whose types are not specified, e.g. ADLIB.FON
 			var fontKeys = fontNames.Where(i => i.Contains(fontName)).ToList();
@@ -95,19 +106,20 @@ namespace Renlerix.Enterprise.Infrastructure.Windows
 				GetWindowsFontFilename(fontsKey.GetValue(firstMatch).ToString());
 		}
 
-		public void InstallFont(string filename, bool overwrite)
+		public bool InstallFont(string filename, bool overwrite)
 		{
 			try
 			{
-				// Empty when the file cannot be loaded as a font.
+				// Empty when the file cannot be loaded as a font; such a file is never installed.
 				var fontName = FetchFontName(filename);
+				if (string.IsNullOrEmpty(fontName)) return false;
 
 				// Do not install font if it already exists either by file manifest or by name, unless overwrite is true.
 				if (!overwrite)
 				{
-					// Without overwrite, unreadable files and families that
-					// InstalledFontCollection already lists are skipped.
-					if (string.IsNullOrEmpty(fontName) || FontInstalled(fontName)) return;
+					// Without overwrite, families that InstalledFontCollection already lists are
+					// skipped.
+					if (FontInstalled(fontName)) return true;
 				}
 
 				var file = Path.GetFileName(filename);
@@ -127,16 +139,19 @@ namespace Renlerix.Enterprise.Infrastructure.Windows
 				// http://msdn.microsoft.com/en-us/library/ms912379.aspx#fonts_installing
 				Kernel32.WriteProfileString("fonts", fontName + " (TrueType)", file);
 				User32.SendMessage(0xffff, 0x001D, 0, 0);
+				return true;
 			}
 			catch (Exception)
-			{}
+			{
+				return false;
+			}
 		}
 
 		public void InstallFonts(string path, bool recursive, bool overwrite)
 		{
 			var option = recursive ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly;
 			// Every file is attempted whatever its extension; non-font files yield an empty name
-			// and are skipped unless overwrite is set.
+			// and are skipped.
 			var files = Directory.GetFiles(path, "*.*", option);
 
 			foreach (var file in files)
@@ -187,8 +202,7 @@ namespace Renlerix.Enterprise.Infrastructure.Windows
 			// far.
 			try
 			{
-				// EndsWith is case-sensitive here, so a file named ARIAL.TTF is not mapped.
-				var files = Directory.GetFiles(WindowsFontDirectory).Where(i => i.EndsWith(".ttf") || i.EndsWith(".otf"));
+				var files = Directory.GetFiles(WindowsFontDirectory).Where(i => i.EndsWithIgnoreCase(".ttf") || i.EndsWithIgnoreCase(".otf"));
 				foreach (var file in files)
 				{
 					var name = FetchFontName(file);

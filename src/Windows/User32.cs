@@ -132,11 +132,12 @@ namespace Renlerix.Enterprise.Infrastructure.Windows {
 			IntPtr hdcPtr = hdc.GetHdc();
 			IntPtr fontHandle = Gdi32.CreateFont(size, 0, 0, 0, 0, 0, 0, 0, 1, 0, 0, 4, 0, font);
 			try {
-				Gdi32.SelectObject(hdcPtr, fontHandle);
-				Gdi32.SetBkMode(hdcPtr, 0);
+				IntPtr oldFont = Gdi32.SelectObject(hdcPtr, fontHandle);
+				Gdi32.SetBkMode(hdcPtr, 2);
 				Gdi32.SetBkColor(hdcPtr, GetColorRef(backColor));
 				Gdi32.SetTextColor(hdcPtr, GetColorRef(foreColor));
 				DrawText(hdcPtr, text, bounds, (uint)format);
+				Gdi32.SelectObject(hdcPtr, oldFont);
 			} finally {
 				Gdi32.DeleteObject(fontHandle);
 				hdc.ReleaseHdc();

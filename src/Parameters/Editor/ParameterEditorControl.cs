@@ -196,6 +196,7 @@ namespace Renlerix.Enterprise.Infrastructure.Parameters.Editor {
 
     private void OnCellEndEdit(object sender, DataGridViewCellEventArgs args) {
       originalName = null;
+      toolStrip.Enabled = true;
 
       DataGridViewRow currentRow = dataGridView.Rows[args.RowIndex];
 
@@ -213,8 +214,6 @@ namespace Renlerix.Enterprise.Infrastructure.Parameters.Editor {
       else {
         currentRow.Cells["Value"].ErrorText = null;
       }
-
-      toolStrip.Enabled = true;
     }
 
     private void OnCellMouseUp(object sender, DataGridViewCellMouseEventArgs args) {
@@ -369,6 +368,7 @@ namespace Renlerix.Enterprise.Infrastructure.Parameters.Editor {
         valueFromMouseDown = dataGridView.Rows[hitTestInfo.RowIndex].DataBoundItem as Parameter;
 
         if(valueFromMouseDown == null) {
+          dragBoxFromMouseDown = Rectangle.Empty;
           return;
         }
 

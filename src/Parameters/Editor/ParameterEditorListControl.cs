@@ -60,9 +60,15 @@ namespace Renlerix.Enterprise.Infrastructure.Parameters.Editor {
       set {
         listProvider = value;
 
+        foreach(ToolStripItem oldItem in toolStrip.Items.Cast<ToolStripItem>().ToArray()) {
+          oldItem.Dispose();
+        }
         toolStrip.Items.Clear();
 
         editorControls.Clear();
+        foreach(TabPage oldTab in tabControl.TabPages.Cast<TabPage>().ToArray()) {
+          oldTab.Dispose();
+        }
         tabControl.TabPages.Clear();
 
         string[] listNames = value.SupportedParameterListNames;

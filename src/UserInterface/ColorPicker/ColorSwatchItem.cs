@@ -50,13 +50,14 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface.ColorPicker {
 		}
 
 		private void ColorPickerToolStripButtonPaint(object sender, PaintEventArgs e) {
-			SD.Rectangle clipRect = new SD.Rectangle(0, 0, e.ClipRectangle.Width, e.ClipRectangle.Height);
+			SD.Rectangle clipRect = new SD.Rectangle(0, 0, Width, Height);
 
 			ControlPaint.DrawBorder(e.Graphics, clipRect, SD.Color.Black, ButtonBorderStyle.Solid);
 
 			int x1 = Column == 9 ? 2 : 1;
 			int y1 = Row == 19 ? 2 : 1;
-			e.Graphics.FillRectangle(new SD.SolidBrush(Color), new SD.Rectangle(clipRect.X + 1, clipRect.Y + 1, clipRect.Width - x1, clipRect.Height - y1));
+			using (var brush = new SD.SolidBrush(Color))
+				e.Graphics.FillRectangle(brush, new SD.Rectangle(clipRect.X + 1, clipRect.Y + 1, clipRect.Width - x1, clipRect.Height - y1));
 		}
 
 		private void OnMouseMove(object sender, MouseEventArgs e) {

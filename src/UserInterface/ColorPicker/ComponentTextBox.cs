@@ -50,6 +50,7 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface.ColorPicker
 			{
 				this.Text ="0";
 			}
+			base.OnLostFocus(e);
 		}
 	}
 }

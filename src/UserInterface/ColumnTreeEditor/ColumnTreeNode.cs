@@ -15,7 +15,7 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface.ColumnTreeEditor {
 		/// Draws the node onto the tree view.
 		/// </summary>
 		protected virtual void DrawNode() {
-			if ((TreeView == null) || (Bounds.Width == 0) || (Bounds.Height == 0)) {
+			if ((TreeView == null) || (Bounds.Width == 0) || (Bounds.Height == 0) || (TreeView.Width <= Bounds.X)) {
 				return;
 			}
 

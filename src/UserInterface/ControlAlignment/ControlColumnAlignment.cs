@@ -70,8 +70,7 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface.ControlAlignment
                     }
                     else if (control.Controls.Count > 0)
                     {
-                        FindControls(control, firstColumnPosition + (parent.Width - control.Right),
-                                               secondColumnPosition + (parent.Width - control.Right));
+                        FindControls(control, firstColumnPosition - control.Left, secondColumnPosition - control.Left);
                     }
                 }
             }

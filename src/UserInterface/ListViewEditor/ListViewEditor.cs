@@ -507,7 +507,7 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface.ListViewEditor
             foreach (SubItemRenderer renderer in this.subItemRenderers)
             {
                 if (!renderer.Visible)
-                    return;
+                    continue;
 
                 renderer.DrawSubItem();
             }

@@ -174,6 +174,10 @@ namespace Renlerix.Enterprise.Infrastructure.Windows.FontManager
                     {
                         this.font = font;
                     }
+                    else
+                    {
+                        font.Dispose();
+                    }
                 }
                 catch
                 {

@@ -115,6 +115,7 @@ namespace Renlerix.Enterprise.Infrastructure.Windows.FontManager
                 foreach (var name in names)
                 {
                     Kernel32.WriteProfileString("fonts", name + " (TrueType)", file);
+                    fontFiles[name] = windowsFontFilename;
                     PopulateFonts(name);
                 }
                 User32.SendMessage(
@@ -170,8 +171,8 @@ namespace Renlerix.Enterprise.Infrastructure.Windows.FontManager
                     }
                     if (file == null)
                     {
-                        var font = new Font(name, 10.0F);
-                        file = GetFileFromRegistry(font.Name);
+                        using (var font = new Font(name, 10.0F))
+                            file = GetFileFromRegistry(font.Name);
                     }
                     if (file != null)
                     {
@@ -263,8 +264,7 @@ namespace Renlerix.Enterprise.Infrastructure.Windows.FontManager
 
         private static void PopulateFontsFromInstalled()
         {
-            InstalledFontCollection rossa = new InstalledFontCollection();
-
+            using (InstalledFontCollection rossa = new InstalledFontCollection())
             foreach (FontFamily myrossa in rossa.Families)
             {
                 string fname = myrossa.Name;
@@ -378,12 +378,19 @@ namespace Renlerix.Enterprise.Infrastructure.Windows.FontManager
             Marshal.StructureToPtr(font, lParam, true);
             try
             {
-                var picture = new PictureBox();
-                var graphics = picture.CreateGraphics();
-                var hdc = graphics.GetHdc();
-
-                EnumFontFamiliesEx(hdc, lParam, FontEnumerated, IntPtr.Zero, 0);
-                graphics.ReleaseHdc(hdc);
+                using (var picture = new PictureBox())
+                using (var graphics = picture.CreateGraphics())
+                {
+                    var hdc = graphics.GetHdc();
+                    try
+                    {
+                        EnumFontFamiliesEx(hdc, lParam, FontEnumerated, IntPtr.Zero, 0);
+                    }
+                    finally
+                    {
+                        graphics.ReleaseHdc(hdc);
+                    }
+                }
             }
             catch
             {

@@ -4,9 +4,9 @@ namespace Renlerix.Enterprise.Infrastructure.Windows.FontManager
 {
   internal struct FontSignature
   {
-    [MarshalAs(UnmanagedType.ByValArray,SizeConst=1)]
-    public long[] fsCsb;
-    [MarshalAs(UnmanagedType.ByValArray,SizeConst=1)]
+    [MarshalAs(UnmanagedType.ByValArray,SizeConst=4)]
     public int[] fsUsb;
+    [MarshalAs(UnmanagedType.ByValArray,SizeConst=2)]
+    public int[] fsCsb;
   }
 }

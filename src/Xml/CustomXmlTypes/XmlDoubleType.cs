@@ -31,7 +31,7 @@ namespace Renlerix.Enterprise.Infrastructure.Xml.CustomXmlTypes
 		/// <param name="value">The object whose properties we are writing to xml</param>
 		public override void WriteObject(XmlTypeWriter writer, object value, XmlWriteParameters parameters)
 		{
-            writer.WriteString(((double)value).ToString(CultureInfo.InvariantCulture));
+            writer.WriteString(((double)value).ToString("R", CultureInfo.InvariantCulture));
 		}
 	}
 }

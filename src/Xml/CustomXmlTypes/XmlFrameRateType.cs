@@ -2,6 +2,7 @@
  * Converts FrameRate values to and from XML text, where a trailing i or p marks interlaced or
  * progressive. The most recent value read or written is kept in a shared static property.
  */
+using System.Globalization;
 using System.Linq;
 using Renlerix.Enterprise.Infrastructure.TimeCode;
 using Renlerix.Enterprise.Infrastructure.UserInterface;
@@ -52,8 +53,8 @@ namespace Renlerix.Enterprise.Infrastructure.Xml.CustomXmlTypes
                     s = s.Substring(0, s.Length - 1);
             }
 
-            // double.Parse uses the current culture for the decimal separator.
-            double rate = double.Parse(s);
+            // Read with the invariant culture, as written, so "29.97" means the same in any locale.
+            double rate = double.Parse(s, CultureInfo.InvariantCulture);
             LastUsed = rate.ToFrameRate(interlaced);
 
             return LastUsed;
@@ -64,7 +65,7 @@ namespace Renlerix.Enterprise.Infrastructure.Xml.CustomXmlTypes
             FrameRate frameRate = (FrameRate) value;
             // The field rate is written with its suffix. For example, interlaced with field rate
             // 50 gives "50i".
-            string s = frameRate.FieldRate.ToString();
+            string s = frameRate.FieldRate.ToString(CultureInfo.InvariantCulture);
 
             if (frameRate.Interlaced)
                 s += 'i';

@@ -14,10 +14,10 @@ namespace Renlerix.Enterprise.Infrastructure.Xml.CustomXmlTypes {
 				return null;
 			}
 			byte[] data = Convert.FromBase64String(node.Text);
-			using (MemoryStream memoryStream = new MemoryStream(data)) {
-				var image = Image.FromStream(memoryStream);
-				return image;
-			}
+			// The stream stays open for the image's lifetime, as GDI+ reads from it on later use.
+			MemoryStream memoryStream = new MemoryStream(data);
+			var image = Image.FromStream(memoryStream);
+			return image;
 		}
 
 		public override void WriteObject(XmlTypeWriter writer, Object value, XmlWriteParameters parameters) {
@@ -30,7 +30,7 @@ namespace Renlerix.Enterprise.Infrastructure.Xml.CustomXmlTypes {
 					//extremely small images don't save well as Jpeg, so if the image is WAY small, save it as Png
 					if (image.Width * image.Height > (48 * 48) && (image.Flags & (int)ImageFlags.HasAlpha) == 0) {
 						// If our image has no Alpha Channel save as JPEG, specifically for thumbnails
-						using (Bitmap thumbnail = new Bitmap(image.Width, image.Height, image.PixelFormat)) {
+						using (Bitmap thumbnail = new Bitmap(image.Width, image.Height, PixelFormat.Format24bppRgb)) {
 							using (Graphics graphics = Graphics.FromImage(thumbnail)) {
 								graphics.DrawImage(image, new Rectangle(new Point(), thumbnail.Size),
 												   0, 0, image.Width, image.Height, GraphicsUnit.Pixel);

@@ -12,7 +12,7 @@ namespace Renlerix.Enterprise.Infrastructure.Xml.CustomXmlTypes {
         }
 
         public override void WriteObject(XmlTypeWriter writer, object value, XmlWriteParameters parameters) {
-            string xmlString = ((float)value).ToString(CultureInfo.InvariantCulture);
+            string xmlString = ((float)value).ToString("R", CultureInfo.InvariantCulture);
             writer.WriteString(xmlString);
         }
     }

@@ -151,6 +151,7 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface.ListViewEditor.SubIte
 					Brush foregroundBrush = new System.Drawing.Drawing2D.HatchBrush(System.Drawing.Drawing2D.HatchStyle.Percent50, SystemColors.Window, SystemColors.Control);
 					Rectangle borderRectangle = new Rectangle(2, 2, thumbRectangle.Width - 4, thumbRectangle.Height - 4);
 					graphics.FillRectangle(foregroundBrush, borderRectangle);
+					foregroundBrush.Dispose();
 				}
 
 				using (Graphics graphics = Graphics.FromImage(hotThumbImage))
@@ -164,6 +165,7 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface.ListViewEditor.SubIte
 					Brush foregroundBrush = new System.Drawing.Drawing2D.HatchBrush(System.Drawing.Drawing2D.HatchStyle.Percent50, SystemColors.Window, SystemColors.Control);
 					Rectangle borderRectangle = new Rectangle(2, 2, thumbRectangle.Width - 4, thumbRectangle.Height - 4);
 					graphics.FillRectangle(foregroundBrush, borderRectangle);
+					foregroundBrush.Dispose();
 				}
 			}
 

@@ -158,8 +158,8 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface.ListViewEditor.SubIte
 
 		protected void DrawBackground(Graphics graphics, Rectangle bounds)
 		{
-			var brush = new SolidBrush(BackColor);
-			graphics.FillRectangle(brush, bounds);
+			using (var brush = new SolidBrush(BackColor))
+				graphics.FillRectangle(brush, bounds);
 		}
 
 		protected void OnChanged()
