@@ -10,11 +10,11 @@ namespace Renlerix.Enterprise.Infrastructure.Xml {
 	public class XmlAttributeProperty<ParentType, PropertyType> : XmlProperty<ParentType, PropertyType> {
 
 		#region constructor(s)
-		public XmlAttributeProperty(PropertyInfo property, bool alwaysWrite, bool isConstrutorProperty)
-			: this(property, property.Name, alwaysWrite, isConstrutorProperty) {
+		public XmlAttributeProperty(PropertyInfo property, bool alwaysWrite, bool isConstructorProperty)
+			: this(property, property.Name, alwaysWrite, isConstructorProperty) {
 		}
-		public XmlAttributeProperty(PropertyInfo property, string name, bool alwaysWrite, bool isConstrutorProperty)
-			: base(property, name, alwaysWrite, isConstrutorProperty) {
+		public XmlAttributeProperty(PropertyInfo property, string name, bool alwaysWrite, bool isConstructorProperty)
+			: base(property, name, alwaysWrite, isConstructorProperty) {
 		}
 		#endregion
 

@@ -16,19 +16,19 @@ namespace Renlerix.Enterprise.Infrastructure.Xml
     
     public static bool Equals(string firstPath, string secondPath)
     {
-      return XmlComparer.Equals(firstPath, secondPath, (IEnumerable<string>) XmlComparer.EmptyList, (IEnumerable<string>) XmlComparer.EmptyList);
+      return Equals(firstPath, secondPath, EmptyList, EmptyList);
     }
     
     public static bool Equals(string firstPath, string secondPath, IEnumerable<string> nodesToCompare)
     {
-      return XmlComparer.Equals(firstPath, secondPath, nodesToCompare, (IEnumerable<string>) XmlComparer.EmptyList);
+      return Equals(firstPath, secondPath, nodesToCompare, EmptyList);
     }
     
     public static bool Equals(string firstPath, string secondPath, IEnumerable<string> nodesToCompare, IEnumerable<string> nodesToIgnore)
     {
       try
       {
-        return XmlComparer.InnerEquals(firstPath, secondPath, (nodesToCompare ?? XmlComparer.EmptyList).Where<string>((Func<string, bool>) (i => !string.IsNullOrEmpty(i))).ToList<string>(), (nodesToIgnore ?? XmlComparer.EmptyList).Where<string>((Func<string, bool>) (i => !string.IsNullOrEmpty(i))).ToList<string>());
+        return InnerEquals(firstPath, secondPath, (nodesToCompare ?? EmptyList).Where(i => !string.IsNullOrEmpty(i)).ToList(), (nodesToIgnore ?? EmptyList).Where(i => !string.IsNullOrEmpty(i)).ToList());
       }
       catch
       {
@@ -40,58 +40,58 @@ namespace Renlerix.Enterprise.Infrastructure.Xml
     {
       if (!File.Exists(firstPath) || !File.Exists(secondPath))
         return false;
-      using (XmlReader reader1 = XmlComparer.CreateReader(firstPath))
+      using (XmlReader firstReader = CreateReader(firstPath))
       {
-        if (reader1 == null)
+        if (firstReader == null)
           return false;
-        XmlReader reader2 = XmlComparer.CreateReader(secondPath);
+        XmlReader secondReader = CreateReader(secondPath);
         try
         {
-          return reader2 != null && (nodesToCompare.Count == 0 ? XmlComparer.InnerEqualsCompareAll(reader1, reader2, nodesToIgnore) : XmlComparer.InnerEqualsCompareNodes(reader1, reader2, nodesToCompare, nodesToIgnore));
+          return secondReader != null && (nodesToCompare.Count == 0 ? InnerEqualsCompareAll(firstReader, secondReader, nodesToIgnore) : InnerEqualsCompareNodes(firstReader, secondReader, nodesToCompare, nodesToIgnore));
         }
         finally
         {
-          reader2?.Dispose();
+          secondReader?.Dispose();
         }
       }
     }
 
     private static bool InnerEqualsCompareAll(XmlReader firstReader, XmlReader secondReader, IList<string> nodesToIgnore)
     {
-      bool flag = false;
+      bool ignoring = false;
       while (firstReader.Read())
       {
         if (!secondReader.Read())
           return false;
         if (firstReader.NodeType != secondReader.NodeType)
           return false;
-        string name1 = firstReader.Name;
-        string name2 = secondReader.Name;
+        string firstName = firstReader.Name;
+        string secondName = secondReader.Name;
         switch (firstReader.NodeType)
         {
           case XmlNodeType.Element:
-            if (!flag)
+            if (!ignoring)
             {
-              if (nodesToIgnore.Contains(name1))
+              if (nodesToIgnore.Contains(firstName))
               {
                 if (firstReader.IsEmptyElement)
                 {
-                  if (name1 == name2)
+                  if (firstName == secondName)
                   {
-                    if (!secondReader.IsEmptyElement && !XmlComparer.AdvanceReaderToEndElement(secondReader, name2))
+                    if (!secondReader.IsEmptyElement && !AdvanceReaderToEndElement(secondReader, secondName))
                       return false;
                     break;
                   }
-                  if (!XmlComparer.AdvanceReaderToEndElement(secondReader, name1))
+                  if (!AdvanceReaderToEndElement(secondReader, firstName))
                     return false;
                   break;
                 }
-                flag = true;
+                ignoring = true;
                 break;
               }
-              if (name1 != name2)
+              if (firstName != secondName)
                 return false;
-              if (!XmlComparer.AttributesEquals(firstReader, secondReader))
+              if (!AttributesEquals(firstReader, secondReader))
                 return false;
             }
             break;
@@ -99,18 +99,18 @@ namespace Renlerix.Enterprise.Infrastructure.Xml
             continue;
           case XmlNodeType.Text:
           case XmlNodeType.CDATA:
-            if (!flag && firstReader.Value != secondReader.Value)
+            if (!ignoring && firstReader.Value != secondReader.Value)
               return false;
             break;
           case XmlNodeType.EndElement:
-            if (nodesToIgnore.Contains(name1))
+            if (nodesToIgnore.Contains(firstName))
             {
-              flag = false;
-              if (name1 != name2 && !XmlComparer.AdvanceReaderToEndElement(secondReader, name1))
+              ignoring = false;
+              if (firstName != secondName && !AdvanceReaderToEndElement(secondReader, firstName))
                 return false;
               break;
             }
-            if (!flag && name1 != name2)
+            if (!ignoring && firstName != secondName)
               return false;
             break;
         }
@@ -122,11 +122,11 @@ namespace Renlerix.Enterprise.Infrastructure.Xml
     {
       while (nodesToCompare.Count > 0)
       {
-        if (!XmlComparer.AdvanceReaders(firstReader, secondReader, nodesToCompare))
+        if (!AdvanceReaders(firstReader, secondReader, nodesToCompare))
           return false;
         if (firstReader.EOF && secondReader.EOF)
           return true;
-        if (!XmlComparer.CompareCurrentNode(firstReader, secondReader, nodesToIgnore))
+        if (!CompareCurrentNode(firstReader, secondReader, nodesToIgnore))
           return false;
       }
       return true;
@@ -136,55 +136,55 @@ namespace Renlerix.Enterprise.Infrastructure.Xml
     {
       try
       {
-        return XmlReader.Create(file, XmlComparer.DefaultXmlSettings);
+        return XmlReader.Create(file, DefaultXmlSettings);
       }
       catch
       {
-        return (XmlReader) null;
+        return null;
       }
     }
     
     private static bool CompareCurrentNode(XmlReader firstReader, XmlReader secondReader, IList<string> nodesToIgnore)
     {
-      if (!XmlComparer.AttributesEquals(firstReader, secondReader))
+      if (!AttributesEquals(firstReader, secondReader))
         return false;
       if (firstReader.IsEmptyElement)
         return secondReader.IsEmptyElement;
-      bool flag = false;
-      string name1 = firstReader.Name;
+      bool ignoring = false;
+      string nodeName = firstReader.Name;
       while (firstReader.Read())
       {
         if (!secondReader.Read())
           return false;
         if (firstReader.NodeType != secondReader.NodeType)
           return false;
-        string name2 = firstReader.Name;
-        string name3 = secondReader.Name;
+        string firstName = firstReader.Name;
+        string secondName = secondReader.Name;
         switch (firstReader.NodeType)
         {
           case XmlNodeType.Element:
-            if (!flag)
+            if (!ignoring)
             {
-              if (nodesToIgnore.Contains(name2))
+              if (nodesToIgnore.Contains(firstName))
               {
                 if (firstReader.IsEmptyElement)
                 {
-                  if (name2 == name3)
+                  if (firstName == secondName)
                   {
-                    if (!secondReader.IsEmptyElement && !XmlComparer.AdvanceReaderToEndElement(secondReader, name3))
+                    if (!secondReader.IsEmptyElement && !AdvanceReaderToEndElement(secondReader, secondName))
                       return false;
                     break;
                   }
-                  if (!XmlComparer.AdvanceReaderToEndElement(secondReader, name2))
+                  if (!AdvanceReaderToEndElement(secondReader, firstName))
                     return false;
                   break;
                 }
-                flag = true;
+                ignoring = true;
                 break;
               }
-              if (name2 != name3)
+              if (firstName != secondName)
                 return false;
-              if (!XmlComparer.AttributesEquals(firstReader, secondReader))
+              if (!AttributesEquals(firstReader, secondReader))
                 return false;
             }
             break;
@@ -192,22 +192,22 @@ namespace Renlerix.Enterprise.Infrastructure.Xml
             continue;
           case XmlNodeType.Text:
           case XmlNodeType.CDATA:
-            if (!flag && firstReader.Value != secondReader.Value)
+            if (!ignoring && firstReader.Value != secondReader.Value)
               return false;
             break;
           case XmlNodeType.EndElement:
-            if (nodesToIgnore.Contains(name2))
+            if (nodesToIgnore.Contains(firstName))
             {
-              flag = false;
-              if (name2 != name3 && !XmlComparer.AdvanceReaderToEndElement(secondReader, name2))
+              ignoring = false;
+              if (firstName != secondName && !AdvanceReaderToEndElement(secondReader, firstName))
                 return false;
               break;
             }
-            if (!flag)
+            if (!ignoring)
             {
-              if (name2 != name3)
+              if (firstName != secondName)
                 return false;
-              if (name2 == name1)
+              if (firstName == nodeName)
                 return true;
               break;
             }
@@ -219,9 +219,9 @@ namespace Renlerix.Enterprise.Infrastructure.Xml
     
     private static bool AdvanceReaders(XmlReader firstReader, XmlReader secondReader, IList<string> nodesToCompare)
     {
-      if (XmlComparer.AdvanceReaderToFirstOccurrence(firstReader, nodesToCompare))
-        return XmlComparer.AdvanceReaderToStartElement(secondReader, firstReader.Name);
-      return !XmlComparer.AdvanceReaderToFirstOccurrence(secondReader, nodesToCompare);
+      if (AdvanceReaderToFirstOccurrence(firstReader, nodesToCompare))
+        return AdvanceReaderToStartElement(secondReader, firstReader.Name);
+      return !AdvanceReaderToFirstOccurrence(secondReader, nodesToCompare);
     }
     
     private static bool AdvanceReaderToFirstOccurrence(XmlReader reader, IList<string> nodes)
@@ -276,7 +276,7 @@ namespace Renlerix.Enterprise.Infrastructure.Xml
     
     private static bool AdvanceReaderToStartElement(XmlReader reader, string elementName)
     {
-      return XmlComparer.AdvanceReaderToElement(reader, elementName, XmlNodeType.Element);
+      return AdvanceReaderToElement(reader, elementName, XmlNodeType.Element);
     }
     
     private static bool AdvanceReaderToElement(XmlReader reader, string elementName, XmlNodeType nodeType)

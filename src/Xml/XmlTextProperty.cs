@@ -14,8 +14,8 @@ namespace Renlerix.Enterprise.Infrastructure.Xml
     {
         #region Constructors
 
-        public XmlTextProperty(PropertyInfo property, string name, bool alwaysWrite, bool isConstrutorProperty)
-            : base(property, name, alwaysWrite, isConstrutorProperty)
+        public XmlTextProperty(PropertyInfo property, string name, bool alwaysWrite, bool isConstructorProperty)
+            : base(property, name, alwaysWrite, isConstructorProperty)
         {
         }
 

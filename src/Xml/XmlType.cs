@@ -196,8 +196,8 @@ namespace Renlerix.Enterprise.Infrastructure.Xml
 		/// <param name="property">PropertyInfo to use to add an Xml Property.</param>
 		/// <param name="alwaysWrite">Whether or not this property should always be written out,
 		/// even if it has a default value (for a given constructor parameter).</param>
-		/// <param name="isConstrutorProperty">Whether or not this property is used in a constructor.</param>
-		protected void AddXmlProperty(PropertyInfo property, bool alwaysWrite, bool isConstrutorProperty)
+		/// <param name="isConstructorProperty">Whether or not this property is used in a constructor.</param>
+		protected void AddXmlProperty(PropertyInfo property, bool alwaysWrite, bool isConstructorProperty)
 		{
 			string name = property.Name;
 			if (property.Name == "TypeName") hasTypeProperty = true;
@@ -246,7 +246,7 @@ namespace Renlerix.Enterprise.Infrastructure.Xml
 			// Every wrapper class needs a public (PropertyInfo, string, bool, bool) constructor;
 			// without one GetConstructor returns null and the Invoke below throws.
 			var constructor = xmlPropertyType.GetConstructor(parameters);
-			var ixmlProperty = constructor.Invoke(new object[] { property, name, alwaysWrite, isConstrutorProperty }) as IXmlProperty;
+			var ixmlProperty = constructor.Invoke(new object[] { property, name, alwaysWrite, isConstructorProperty }) as IXmlProperty;
 
 			// Indexer assignment rather than Add, so two properties mapped to the same XML name
 			// leave only the later one.

@@ -16,8 +16,7 @@ namespace Renlerix.Enterprise.Infrastructure.Xml.CustomXmlTypes {
 			byte[] data = Convert.FromBase64String(node.Text);
 			// The stream stays open for the image's lifetime, as GDI+ reads from it on later use.
 			MemoryStream memoryStream = new MemoryStream(data);
-			var image = Image.FromStream(memoryStream);
-			return image;
+			return Image.FromStream(memoryStream);
 		}
 
 		public override void WriteObject(XmlTypeWriter writer, Object value, XmlWriteParameters parameters) {

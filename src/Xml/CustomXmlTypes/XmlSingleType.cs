@@ -6,9 +6,7 @@ namespace Renlerix.Enterprise.Infrastructure.Xml.CustomXmlTypes {
         }
 
         public override object ReadObject(XmlTypeNode node) {
-            string xmlString = node.Text;
-            float result = float.Parse(xmlString, CultureInfo.InvariantCulture);
-            return result;
+            return float.Parse(node.Text, CultureInfo.InvariantCulture);
         }
 
         public override void WriteObject(XmlTypeWriter writer, object value, XmlWriteParameters parameters) {
