@@ -51,7 +51,7 @@ namespace Renlerix.Enterprise.Infrastructure.Options
     {
       if (this.options.ContainsKey(type))
         return this.options[type];
-      return (object) null;
+      return null;
     }
     
     public virtual T GetValue<T>(string type)
@@ -63,11 +63,11 @@ namespace Renlerix.Enterprise.Infrastructure.Options
     
     public virtual void SetValue(string option, object value)
     {
-      object comparand1 = (object) null;
-      bool flag = false;
-      if (this.options.TryGetValue(option, out comparand1))
-        flag = comparand1 != null && comparand1.Equals(value);
-      if (flag)
+      object currentValue = null;
+      bool unchanged = false;
+      if (this.options.TryGetValue(option, out currentValue))
+        unchanged = currentValue != null && currentValue.Equals(value);
+      if (unchanged)
         return;
       this.options[option] = value;
       this.OnOptionChanged(option);

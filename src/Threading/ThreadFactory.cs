@@ -18,7 +18,7 @@ namespace Renlerix.Enterprise.Infrastructure.Threading
 		#region Public Methods
 
 		/// <summary>
-		/// Creates a new System.Threading.Thread object and bypasses the Globalliztion Warning
+		/// Creates a new System.Threading.Thread object and bypasses the Globalization Warning
 		/// </summary>
 		/// <param name="work">The thread start delegate that represents the method to be executed when the thread is run</param>
 		/// <param name="name">The name of the thread</param>
@@ -29,7 +29,7 @@ namespace Renlerix.Enterprise.Infrastructure.Threading
 		}
 
 		/// <summary>
-		/// Creates a new System.Threading.Thread object and bypasses the Globalliztion Warning
+		/// Creates a new System.Threading.Thread object and bypasses the Globalization Warning
 		/// </summary>
 		/// <param name="work">The thread start delegate that represents the method to be executed when the thread is run</param>
 		/// <param name="name">The name of the thread</param>
@@ -41,7 +41,7 @@ namespace Renlerix.Enterprise.Infrastructure.Threading
 		}
 
 		/// <summary>
-		/// Creates a new System.Threading.Thread object and bypasses the Globalliztion Warning
+		/// Creates a new System.Threading.Thread object and bypasses the Globalization Warning
 		/// </summary>
 		/// <param name="work">The parameterized thread start delegate that represents the method to be executed when the thread is run</param>
 		/// <param name="name">The name of the thread</param>
@@ -52,7 +52,7 @@ namespace Renlerix.Enterprise.Infrastructure.Threading
 		}
 
 		/// <summary>
-		/// Creates a new System.Threading.Thread object and bypasses the Globalliztion Warning
+		/// Creates a new System.Threading.Thread object and bypasses the Globalization Warning
 		/// </summary>
 		/// <param name="work">The parameterized thread start delegate that represents the method to be executed when the thread is run</param>
 		/// <param name="name">The name of the thread</param>
@@ -64,7 +64,7 @@ namespace Renlerix.Enterprise.Infrastructure.Threading
         }
 
 		/// <summary>
-		/// Creates a new System.ComponentModel.BackgroundWorker object and bypasses the Globalliztion Warning
+		/// Creates a new System.ComponentModel.BackgroundWorker object and bypasses the Globalization Warning
 		/// </summary>
 		/// <param name="work">The BackgroundWorker work event handler that represents the method to be executed when the thread is run</param>
 		/// <returns>A new instance of the System.ComponentModel.BackgroundWorker class</returns>
@@ -82,7 +82,7 @@ namespace Renlerix.Enterprise.Infrastructure.Threading
 		}
 
 		/// <summary>
-		/// Creates a new System.Threading.ThreadPool work item and bypasses the Globalliztion Warning
+		/// Creates a new System.Threading.ThreadPool work item and bypasses the Globalization Warning
 		/// </summary>
 		/// <param name="callback">Queues a method for execution by a thread pool thread.</param>
 		/// <returns>True if the method is successfully queued</returns>
@@ -92,7 +92,7 @@ namespace Renlerix.Enterprise.Infrastructure.Threading
 		}
 
 		/// <summary>
-		/// Creates a new System.Threading.ThreadPool work item and bypasses the Globalliztion Warning
+		/// Creates a new System.Threading.ThreadPool work item and bypasses the Globalization Warning
 		/// </summary>
 		/// <param name="callback">Queues a method for execution by a thread pool thread.</param>
 		/// <param name="state">A System.Object containing data to be used by the callback method.</param>

@@ -42,8 +42,8 @@ namespace Renlerix.Enterprise.Infrastructure.Windows
 		{
 			// The parent of the system folder is the Windows directory, so this yields its Fonts
 			// subfolder.
-			var solutionDirectory = Directory.GetParent(Environment.GetFolderPath(Environment.SpecialFolder.System));
-			WindowsFontDirectory = Path.Combine(solutionDirectory.FullName, "Fonts");
+			var windowsDirectory = Directory.GetParent(Environment.GetFolderPath(Environment.SpecialFolder.System));
+			WindowsFontDirectory = Path.Combine(windowsDirectory.FullName, "Fonts");
 			FontCollection = new Dictionary<string, string>();
 			PopulateFonts();
 		}
@@ -138,7 +138,7 @@ namespace Renlerix.Enterprise.Infrastructure.Windows
 
 				// http://msdn.microsoft.com/en-us/library/ms912379.aspx#fonts_installing
 				Kernel32.WriteProfileString("fonts", fontName + " (TrueType)", file);
-				User32.SendMessage(0xffff, 0x001D, 0, 0);
+				User32.SendMessage(Custom.HWND_BROADCAST, Custom.WM_FONTCHANGE, 0, 0);
 				return true;
 			}
 			catch (Exception)

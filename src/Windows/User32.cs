@@ -109,7 +109,7 @@ namespace Renlerix.Enterprise.Infrastructure.Windows {
 		public const int UpdateLayeredWindowAlphaFlag = 2;
 		#endregion
 
-		#region Helper OODB Wrappers
+		#region Helper Wrappers
 
 		public static int GetColorRef(Color color) {
 			return (color.R + (color.G << 8) + (color.B << 16));

@@ -264,10 +264,10 @@ namespace Renlerix.Enterprise.Infrastructure.Windows.FontManager
 
         private static void PopulateFontsFromInstalled()
         {
-            using (InstalledFontCollection rossa = new InstalledFontCollection())
-            foreach (FontFamily myrossa in rossa.Families)
+            using (InstalledFontCollection installedFonts = new InstalledFontCollection())
+            foreach (FontFamily family in installedFonts.Families)
             {
-                string fname = myrossa.Name;
+                string fname = family.Name;
 
                 if (!fonts.ContainsKey(fname))
                 {
