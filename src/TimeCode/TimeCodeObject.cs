@@ -157,11 +157,11 @@ namespace Renlerix.Enterprise.Infrastructure.TimeCode
             }
             set
             {
-                int current_value = this[type];
+                int currentValue = this[type];
                 // Works by difference: the change from the current component is scaled to frames
                 // and added, so out-of-range values carry into higher units, e.g. at 25 fps
                 // raising Seconds from 53 to 70 adds 17 × 25 = 425 frames and moves the minute on.
-                int diff = value - current_value;
+                int diff = value - currentValue;
 
                 switch (type)
                 {
