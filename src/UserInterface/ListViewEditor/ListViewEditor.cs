@@ -393,8 +393,8 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface.ListViewEditor
                 object propValue = col.GetValue(data);
                 if (propValue != null)
                 {
-                    TypeConverter convTo = TypeDescriptor.GetConverter(propValue);
-                    value = convTo.ConvertToString(propValue);
+                    TypeConverter converter = TypeDescriptor.GetConverter(propValue);
+                    value = converter.ConvertToString(propValue);
                 }
 
                 if (col.Index == 0 && item.SubItems[0].Tag == null)
@@ -563,10 +563,10 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface.ListViewEditor
             if (genericTypes.Length > 0)
                 return genericTypes.First();
 
-            IEnumerator testEnumerator = list.GetEnumerator();
+            IEnumerator enumerator = list.GetEnumerator();
 
-            return testEnumerator.MoveNext() ?
-                testEnumerator.Current.GetType() : null;            
+            return enumerator.MoveNext() ?
+                enumerator.Current.GetType() : null;            
         }
 
         public void SetList(IEnumerable list)
@@ -600,8 +600,8 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface.ListViewEditor
                 string val = "";
                 if (value != null)
                 {
-                    TypeConverter convTo = TypeDescriptor.GetConverter(value);
-                    val = convTo.ConvertToString(value);
+                    TypeConverter converter = TypeDescriptor.GetConverter(value);
+                    val = converter.ConvertToString(value);
                 }
                 ListViewItem listItem = this.Items.Add(val);
                 listItem.Tag = item;

@@ -56,13 +56,13 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface.ListViewEditor.SubIte
                     return result;
                 }
 
-                return -86;
+                return AudioLevelSubItemRenderer.LevelMin;
             }
             set
             {
                 Int32 currentValue = (Int32)value;
                 String newText = currentValue.ToString();
-                if (currentValue <= -86)
+                if (currentValue <= AudioLevelSubItemRenderer.LevelMin)
                 {
                     newText = "-∞";
                 }
