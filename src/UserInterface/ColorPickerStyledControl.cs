@@ -547,14 +547,14 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
 
         void SetColorPickerLocation()
         {
-            Point location_ = PointToScreen(ClientRectangle.Location);
-            int y = location_.Y + Height;
+            Point screenLocation = PointToScreen(ClientRectangle.Location);
+            int bottom = screenLocation.Y + Height;
             int diff = colorPicker.Width - Width;
-            int v = y + colorPicker.Height > SystemInformation.WorkingArea.Bottom ? -colorPicker.Height : Height + 1;
-            int x = location_.X - (diff);
-            int y_ = location_.Y + v;
+            int offsetY = bottom + colorPicker.Height > SystemInformation.WorkingArea.Bottom ? -colorPicker.Height : Height + 1;
+            int x = screenLocation.X - (diff);
+            int top = screenLocation.Y + offsetY;
 
-            colorPicker.Location = new Point((x < 0 ? 0 : x), y_);           
+            colorPicker.Location = new Point((x < 0 ? 0 : x), top);           
         }
 
         protected override void OnMouseDown(MouseEventArgs e)

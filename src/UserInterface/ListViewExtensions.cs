@@ -11,11 +11,11 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
     private static extern IntPtr SendMessage(IntPtr hWnd, uint Msg, IntPtr wParam, IntPtr lParam);
 
     [DllImport("user32.dll", EntryPoint = "SendMessage")]
-    private static extern IntPtr SendMessageLVCOLUMN(IntPtr hWnd, int Msg, IntPtr wParam, ref LVCOLUMN lPLVCOLUMN);
+    private static extern IntPtr SendMessageLVCOLUMN(IntPtr hWnd, int Msg, IntPtr wParam, ref LVCOLUMN column);
 
     private const int LVM_FIRST = 4096;
     
-    private const int LVM_SETICONSPACING = 4149;
+    private const int LVM_SETICONSPACING = LVM_FIRST + 53;
     
     private const int HDI_FORMAT = 4;
     
@@ -23,7 +23,7 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
     
     private const int HDF_SORTDOWN = 512;
     
-    private const int LVM_GETHEADER = 4127;
+    private const int LVM_GETHEADER = LVM_FIRST + 31;
     
     private const int HDM_GETITEM = 4619;
     
@@ -57,7 +57,7 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
         if (selectedItem.Bounds.Y >= 0 && selectedItem.Bounds.Y < listView.ClientRectangle.Height)
           return selectedItem;
       }
-      return (ListViewItem) null;
+      return null;
     }
     
     public static Color GetBackColor(this ListViewItem item)
@@ -101,29 +101,29 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
     
     public static void SetSortIcon(this ListView listView, int columnIndex, SortOrder order)
     {
-      IntPtr lparam = SendMessage(listView.Handle, LVM_GETHEADER, IntPtr.Zero, IntPtr.Zero);
+      IntPtr header = SendMessage(listView.Handle, LVM_GETHEADER, IntPtr.Zero, IntPtr.Zero);
       for (int index = 0; index <= listView.Columns.Count - 1; ++index)
       {
         IntPtr wParam = new IntPtr(index);
-        LVCOLUMN lPLVCOLUMN = new LVCOLUMN { mask = HDI_FORMAT };
-        SendMessageLVCOLUMN(lparam, HDM_GETITEM, wParam, ref lPLVCOLUMN);
+        LVCOLUMN column = new LVCOLUMN { mask = HDI_FORMAT };
+        SendMessageLVCOLUMN(header, HDM_GETITEM, wParam, ref column);
         if (order != SortOrder.None && index == columnIndex)
         {
           switch (order)
           {
             case SortOrder.Ascending:
-              lPLVCOLUMN.fmt &= -513;
-              lPLVCOLUMN.fmt |= HDF_SORTUP;
+              column.fmt &= ~HDF_SORTDOWN;
+              column.fmt |= HDF_SORTUP;
               break;
             case SortOrder.Descending:
-              lPLVCOLUMN.fmt &= -1025;
-              lPLVCOLUMN.fmt |= HDF_SORTDOWN;
+              column.fmt &= ~HDF_SORTUP;
+              column.fmt |= HDF_SORTDOWN;
               break;
           }
         }
         else
-          lPLVCOLUMN.fmt &= -1537;
-        SendMessageLVCOLUMN(lparam, HDM_SETITEM, wParam, ref lPLVCOLUMN);
+          column.fmt &= ~(HDF_SORTUP | HDF_SORTDOWN);
+        SendMessageLVCOLUMN(header, HDM_SETITEM, wParam, ref column);
       }
     }
   }

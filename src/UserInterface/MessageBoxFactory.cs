@@ -9,23 +9,23 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
     
     public static DialogResult Show(string message, string title, MessageBoxButtons buttons, MessageBoxIcon icon)
     {
-      if (!MessageBoxFactory.RightToLeft)
-        return MessageBoxFactory.ShowLeftToRightMessageBox(message, title, buttons, icon);
-      return MessageBoxFactory.ShowRightToLeftMessageBox(message, title, buttons, icon);
+      if (!RightToLeft)
+        return ShowLeftToRightMessageBox(message, title, buttons, icon);
+      return ShowRightToLeftMessageBox(message, title, buttons, icon);
     }
     
     public static DialogResult Show(IWin32Window owner, string message, string title, MessageBoxButtons buttons, MessageBoxIcon icon)
     {
-      if (!MessageBoxFactory.RightToLeft)
-        return MessageBoxFactory.ShowLeftToRightMessageBox(owner, message, title, buttons, icon);
-      return MessageBoxFactory.ShowRightToLeftMessageBox(owner, message, title, buttons, icon);
+      if (!RightToLeft)
+        return ShowLeftToRightMessageBox(owner, message, title, buttons, icon);
+      return ShowRightToLeftMessageBox(owner, message, title, buttons, icon);
     }
     
     public static DialogResult Show(IWin32Window owner, string message, string title, MessageBoxButtons buttons)
     {
-      if (!MessageBoxFactory.RightToLeft)
-        return MessageBoxFactory.ShowLeftToRightMessageBox(owner, message, title, buttons);
-      return MessageBoxFactory.ShowRightToLeftMessageBox(owner, message, title, buttons);
+      if (!RightToLeft)
+        return ShowLeftToRightMessageBox(owner, message, title, buttons);
+      return ShowRightToLeftMessageBox(owner, message, title, buttons);
     }
     
     private static DialogResult ShowLeftToRightMessageBox(IWin32Window owner, string message, string title, MessageBoxButtons buttons)
@@ -45,17 +45,17 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
 
     private static DialogResult ShowRightToLeftMessageBox(IWin32Window owner, string message, string title, MessageBoxButtons buttons)
     {
-      return MessageBox.Show(owner, message, title, buttons, MessageBoxIcon.None, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign | MessageBoxOptions.RtlReading);
+      return MessageBox.Show(owner, message, title, buttons, MessageBoxIcon.None, MessageBoxDefaultButton.Button1, RightToLeftMessageBoxOptions);
     }
     
     private static DialogResult ShowRightToLeftMessageBox(IWin32Window owner, string message, string title, MessageBoxButtons buttons, MessageBoxIcon icon)
     {
-      return MessageBox.Show(owner, message, title, buttons, icon, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign | MessageBoxOptions.RtlReading);
+      return MessageBox.Show(owner, message, title, buttons, icon, MessageBoxDefaultButton.Button1, RightToLeftMessageBoxOptions);
     }
     
     private static DialogResult ShowRightToLeftMessageBox(string message, string title, MessageBoxButtons buttons, MessageBoxIcon icon)
     {
-      return MessageBox.Show(message, title, buttons, icon, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign | MessageBoxOptions.RtlReading);
+      return MessageBox.Show(message, title, buttons, icon, MessageBoxDefaultButton.Button1, RightToLeftMessageBoxOptions);
     }
   }
 }

@@ -7,7 +7,7 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface {
 	public class ToolStripProgressBarWithText : ToolStripControlHost {
 		private bool fill;
 		private ToolStrip owner;
-		private int gripOffet;
+		private int gripOffset;
 
 		protected ProgressBarWithText progressBar;
 

@@ -69,31 +69,31 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface.ColorPickerStyled
                 // area. Example: bounds X 0 and width 100 with a client width of 150 gives 100 +
                 // 150 - 100 = 150.
                 int totalWidth = e.Bounds.Width + (this.ClientRectangle.X + this.ClientRectangle.Width) - (e.Bounds.X + e.Bounds.Width);
-                var fullrectangle = new Rectangle(e.Bounds.X, e.Bounds.Y, totalWidth, e.Bounds.Height);
+                var fullRectangle = new Rectangle(e.Bounds.X, e.Bounds.Y, totalWidth, e.Bounds.Height);
 
                 using (SolidBrush brush = new SolidBrush(SystemColors.Highlight))
                 {
-                    e.Graphics.FillRectangle(brush, fullrectangle);
+                    e.Graphics.FillRectangle(brush, fullRectangle);
                 }
             }
 
-            Color colotToFill = (Color)e.Item.Tag;
+            Color colorToFill = (Color)e.Item.Tag;
             // The swatch is 20 pixels wide, starts 2 pixels below the row top and is 5 pixels
             // shorter than the row; the text starts at the 22-pixel indent, just to its right.
-            var myrectangle = new Rectangle(e.Bounds.X, e.Bounds.Top + 2, 20, e.Bounds.Height - 5);
+            var swatchRectangle = new Rectangle(e.Bounds.X, e.Bounds.Top + 2, 20, e.Bounds.Height - 5);
 
             // Transparent is filled with white, and the black outline drawn next still marks the
             // swatch.
-            using (SolidBrush brush = new SolidBrush(colotToFill.Equals(Color.Transparent)? Color.White : colotToFill))
+            using (SolidBrush brush = new SolidBrush(colorToFill.Equals(Color.Transparent)? Color.White : colorToFill))
             {
-                e.Graphics.FillRectangle(brush, myrectangle);
+                e.Graphics.FillRectangle(brush, swatchRectangle);
             }
 
-            e.Graphics.DrawRectangle(Pens.Black, myrectangle);
+            e.Graphics.DrawRectangle(Pens.Black, swatchRectangle);
 
             Size textSize = TextRenderer.MeasureText(e.Graphics, e.Item.Text, this.Font);
-            var rTextBounds = new Rectangle(e.Bounds.X + indent, e.Bounds.Y + 2, e.Bounds.Width, e.Bounds.Height);
-            TextRenderer.DrawText(e.Graphics, e.Item.Text, this.Font, rTextBounds, textColor, bgColor, TextFormatFlags.EndEllipsis);
+            var textBounds = new Rectangle(e.Bounds.X + indent, e.Bounds.Y + 2, e.Bounds.Width, e.Bounds.Height);
+            TextRenderer.DrawText(e.Graphics, e.Item.Text, this.Font, textBounds, textColor, bgColor, TextFormatFlags.EndEllipsis);
             // Setting DrawDefault to false keeps the framework from painting over the custom
             // drawing.
             e.DrawDefault = false;
