@@ -455,9 +455,9 @@ namespace Renlerix.Enterprise.Infrastructure.UserInterface
             float G2 = color2.G / 255.0f;
             float B2 = color2.B / 255.0f;
 
-            float red = (float)(Math.Max(R1, R2) * Math.Min(color1.R, color2.R));
-            float green = (float)(Math.Max(G1, G2) * Math.Min(color1.G, color2.G));
-            float blue = (float)(Math.Max(B1, B2) * Math.Min(color1.B, color2.B));
+            float red = Math.Max(R1, R2) * Math.Min(color1.R, color2.R);
+            float green = Math.Max(G1, G2) * Math.Min(color1.G, color2.G);
+            float blue = Math.Max(B1, B2) * Math.Min(color1.B, color2.B);
             return Color.FromArgb(Math.Min((int)red, 0xFF), Math.Min((int)green, 0xFF), Math.Min((int)blue, 0xFF));
         }
 
